@@ -1,0 +1,56 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class startbutton : MonoBehaviour
+{
+	const float OUT_POS = 800.0F;
+	
+	Button _button;
+
+	float _endpos;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		float _startpos = OUT_POS;
+		// The button starts 800 units right of its placed x. It stays disabled until move or
+		// homepos finishes.
+		_endpos = this.transform.localPosition.x;
+		
+		Vector3 v = this.transform.localPosition;
+		v.x += _startpos;
+		this.transform.position = Vector3.zero;
+		this.transform.localPosition = v;
+
+		_button = this.gameObject.GetComponent<Button>();
+		_button.interactable = false;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+
+	}
+	private void onMoveEnd()
+	{
+		_button.interactable = true;
+	}
+	public void onClick()
+	{
+		soundmanager.systemsePlay(systemseid.decide, soundchannelid.oneshot);
+		scenemanager.changeScene(sceneid.game, 0.5F);
+	}
+
+	public void homepos()
+	{
+		// Jumps to x = 0 with no tween and enables the button at once.
+		this.transform.localPosition = Vector3.zero;
+		onMoveEnd();
+	}
+
+	public void move()
+	{
+		// The button becomes usable only when the tween's oncomplete calls onMoveEnd.
+		iTween.MoveTo(this.gameObject,iTween.Hash("x",0, "islocal",true, "time", 0.5F,"oncomplete","onMoveEnd", "easetype",iTween.EaseType.spring));
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class uiigunorehit : MonoBehaviour
+{
+
+    /// <summary>
+    /// Always false, so raycasts pass through this object's graphic.
+    /// </summary>
+    public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
+    {
+
+        return (false);
+    }
+}
