@@ -53,7 +53,7 @@ public class NendAdBannerManager : MonoBehaviour
 
 	public void ShowNendAdBanner ()
 	{
-		// Only one child banner is created; repeat calls do nothing until Despose clears childObj.
+		// Only one child banner is created; repeat calls do nothing until Dispose clears childObj.
 		if (childObj != null) {
 			print ("NendAdInterstitial already instatiated");
 			return;
@@ -78,10 +78,9 @@ public class NendAdBannerManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// AdsControll sends "Dispose", which does not match this name, so this method is reached only
-	/// by a direct call.
+	/// AdsControll sends "Dispose" before it destroys the banner.
 	/// </summary>
-	public void Despose ()
+	public void Dispose ()
 	{
 		if(childObj==null){
 			return;

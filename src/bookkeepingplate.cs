@@ -48,8 +48,8 @@ public class bookkeepingplate : MonoBehaviour {
 				default:
 					text = bf.label;
 					break;
-				// The stage label gets a star once the all-clear flag is set.
-				case bookkeepingid.stage:
+				// The max floor label gets a star once the all-clear flag is set.
+				case bookkeepingid.maxfloor:
 					text = bf.label;
 					if(scenemanager.readrecord().m_gamesetting.flag.check(settingflag.flagval.allclear)) {
 						text += "★";

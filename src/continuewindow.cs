@@ -50,7 +50,7 @@ public class continuewindow:MonoBehaviour {
 						updateMasekiCount();
 						GameObject.Destroy(transform.parent.gameObject);
 						soundmanager.systemsePlay(systemseid.ok,soundchannelid.oneshot);
-						scenemanager.writerecord().m_bookkeeping.addValue(bookkeepKind.continue_num,1);
+						scenemanager.writerecord().m_bookkeeping.addValue((int)bookkeepingid.totalmaseki,1);
 					});
 					child.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "復活する";
 				}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using utility;
+using static utility;
 
 /// <summary>
 /// Spawns enemies at random heights as the player climbs; the table and dictionary are shared

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml.Serialization;
-using utility;
+using static utility;
 
 /// <summary>
 /// Distance table of cumulative stage end distances in ascending order; each stage is split into

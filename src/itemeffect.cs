@@ -24,7 +24,7 @@ public class itemeffect : MonoBehaviour {
 			string file = "Prefabs/game/itemeffect/" + System.Enum.GetName(typeof(itemeffetid),j);
 			_prefab[j] = Resources.Load(file);
 		}
-		scenemanager.unsetInitFlag ((int)scenesubid.itemeffect);
+		scenemanager.unsetInitFlag ((int)gameinit.itemeffect);
 	}
 	
 	// Update is called once per frame

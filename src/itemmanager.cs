@@ -98,7 +98,7 @@ public class itemmanager : MonoBehaviour {
 			_iteminfo[i] = new iteminfo(i);
 		}
 		_itemroot = GameObject.Find ("item").transform;
-		scenemanager.unsetInitFlag((int)scenesubid.itemmanager);
+		scenemanager.unsetInitFlag((int)gameinit.item);
 
 		_helpertimer = new float[helper_max];
 		_helperWarningWorkFlag = new bool[helper_max];

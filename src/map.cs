@@ -86,7 +86,7 @@ public class map : MonoBehaviour {
         _topblock = m_currentBlock + MAPBLOCKNUM;
 
         //! 初期化完了
-        scenemanager.unsetInitFlag(initflag.map);
+        scenemanager.unsetInitFlag((int)gameinit.map);
     }
 
     //! ブロック生成

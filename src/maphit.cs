@@ -1,13 +1,5 @@
 using UnityEngine;
 
-public enum playerhit
-{
-    left,
-    right,
-    down,
-    slip,
-}
-
 public class maphit : MonoBehaviour
 {
 

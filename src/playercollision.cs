@@ -50,12 +50,12 @@ public class playercollision : MonoBehaviour
             if (gamemanager.checkConditionFlag(conditionflag.barrier))
             {
                 itemmanager.barrierDamage();
-                soundmanager.sePlay(se.ACC, soundchannelid.oneshot);
+                soundmanager.sePlay((int)gameseid.barrierdamage, soundchannelid.oneshot);
             }
             else if (itemmanager.autoBarrier())
             {
                 itemmanager.barrierDamage();
-                soundmanager.sePlay(se.ACC, soundchannelid.oneshot);
+                soundmanager.sePlay((int)gameseid.barrierdamage, soundchannelid.oneshot);
             }
             else
             {

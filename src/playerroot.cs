@@ -1206,7 +1206,7 @@ public class playerroot : MonoBehaviour
         {
             _body.playerEffect(playereffectid.accel, sw);
             _body.playerEffect(playereffectid.foot, sw);
-            playercamera.setCameraAction(((sw == true) ? cameraaction.move : cameraaction.accel));
+            playercamera.setCameraAction(((sw == true) ? cameraaction.warp : cameraaction.accel));
         }
 		
 		

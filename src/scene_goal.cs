@@ -92,8 +92,8 @@ public class scene_goal : MonoBehaviour
                         _isAllClearFirst = false;
                     }
                     //全クリしたので消してやる
-                    scenemanager.writerecord().m_bookkeeping.setValue(recordid.cleardistance, gamemanager.cleardistance_initialize);
-                    scenemanager.writerecord().m_bookkeeping.setValue(recordid.storyno, 0);
+                    scenemanager.writerecord().m_bookkeeping.setValue((int)bookkeepingid.growth, (long)gamemanager.cleardistance_initialize);
+                    scenemanager.writerecord().m_bookkeeping.setValue((int)bookkeepingid.maxfloor, 0);
                     scenemanager.writerecord().m_gamesetting.level = 0;
                     scenemanager.writerecord().m_gamesetting.exp = 0;
 					record.save(scenemanager.readrecord());
@@ -175,8 +175,8 @@ public class scene_goal : MonoBehaviour
 		case seq.play:
 			if(Input.GetMouseButtonDown(0))
             {
-				// After an all clear, always top; otherwise story when mana is at least 100.
-				sceneid next = _isAllClear ? sceneid.top : (((scenemanager.readrecord().m_stockitem.getValue(stockitemid.mana) >= 100))? sceneid.story : sceneid.top);
+				// After an all clear, always the title; otherwise taro when mana is at least 100.
+				sceneid next = _isAllClear ? sceneid.title : (((scenemanager.readrecord().m_stockitem.getValue(stockitemid.mana) >= 100))? sceneid.taro : sceneid.title);
 				scenemanager.changeScene(next,0.5f);
 			}
 			break;

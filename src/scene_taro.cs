@@ -303,7 +303,7 @@ public class scene_taro : MonoBehaviour
 	{
 		// The tree tween lasts 5 seconds.
 		_tmptime = 5.0f;
-		iTween.MoveTo (_treeobj, iTween.Hash ("y", 20.0f, "islocal", true, "time", _tmptime, "oncomplete", "onTreeAnimationEnd"));
+		iTween.MoveTo (_treeobj, iTween.Hash ("y", 20.0f, "islocal", true, "time", _tmptime, "oncomplete", "onTreeAnimationEnd", "oncompletetarget", gameObject));
 
 		// The timer is lowered to 3 seconds, so the anim step moves on 2 seconds before the tree
 		// tween ends.
@@ -350,6 +350,14 @@ public class scene_taro : MonoBehaviour
 		// reset.
 		_isgrow = true;
 		_seq = taroseqid.anim;
+	}
+
+	/// <summary>
+	/// The grown tree's gauge moves from the old height to the new.
+	/// </summary>
+	private void onTreeAnimationEnd ()
+	{
+		GameObject.Find ("distgauge").SendMessage ("execAnimation", _gaugeratio);
 	}
 
 	//

@@ -161,9 +161,9 @@ public class soundmanager : MonoBehaviour {
 
         _systemselist = new Dictionary<int, sounddata>();
 
-        _soundchannel = new soundch[(int)soundchannelid.max];
+        _soundchannel = new soundch[(int)soundchannelid.chmax];
 
-        for (int i = 0; i < (int)soundchannelid.max; i++)
+        for (int i = 0; i < (int)soundchannelid.chmax; i++)
         {
             _soundchannel[i] = new soundch();
             _soundchannel[i].src = gameObject.AddComponent<AudioSource>();
@@ -198,7 +198,7 @@ public class soundmanager : MonoBehaviour {
             }
         }
 
-		for(int i=0;i<(int)soundchannelid.max; i++){
+		for(int i=0;i<(int)soundchannelid.chmax; i++){
 	        _soundchannel[i].update(Time.deltaTime);
 		}
     }
@@ -319,8 +319,8 @@ public class soundmanager : MonoBehaviour {
 		            _soundchannel[(int)soundchannelid.bgm].volume(value);
 	                break;
 	            case soundtype.se:
-	            	// The SE setting covers every channel from oneshot through se3.
-	            	for(int i=(int)soundchannelid.oneshot;i<=(int)soundchannelid.se3;i++){
+	            	// The SE setting covers every channel from oneshot through loopse.
+	            	for(int i=(int)soundchannelid.oneshot;i<=(int)soundchannelid.loopse;i++){
 		            	_soundchannel[i].volume(value);
 		            }
 	                break;

@@ -9,8 +9,8 @@ public class stockitem
 	public stockitem ()
 	{
 		// One count per stockitemid, all starting at zero.
-		itemnun = new int[(int)stockitemid.totalnum];
-		for (int i = 0; i < (int)stockitemid.totalnum; i++) {
+		itemnun = new int[(int)stockitemid.max];
+		for (int i = 0; i < (int)stockitemid.max; i++) {
 			itemnun [i] = 0;
 		}
 	}

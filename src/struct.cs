@@ -90,10 +90,11 @@ public enum bookkeepinginit
 }
 
 /// <summary>
-/// State bits are 0 to 11 and debug bits 28 to 30. Masks are combinations tested for any set bit.
+/// State bits are 0 to 13 and debug bits 28 to 30. Masks are combinations tested for any set bit.
 /// </summary>
 public enum conditionflag
 {
+	null0			= 0,
 	// firsthit
 	usehelper0		= 1 << 0,
 	usehelper1		= 1 << 1,
@@ -108,6 +109,8 @@ public enum conditionflag
 	clear			= 1 << 9,
 	clearaction		= 1 << 10,
 	slipcancel		= 1 << 11,
+	akeruyukumo		= 1 << 12,
+	akeruki			= 1 << 13,
 	// debugflag	
 	dbgenemyhitoff	= 1 << 28,
 	dbgitemhitoff	= 1 << 29,
@@ -123,6 +126,8 @@ public enum conditionflag
 	disablerotate	= (dead | clear | pauserotate),							// no rotate
 	disableaction	= (dead | clear | usehelper3),					// no action
 	disableitemhit	= (dead | clear | dbgitemhitoff),		// no hit
+	disablegauge	= (clear),								// no gauge
+	disabledistcount = (dead),								// no distance count
 	
 	// demoflag
 	// warp
@@ -468,6 +473,7 @@ public enum levelelements
 /// </summary>
 public enum levelobject
 {
+	null0		= 0,
 	branch		= 1 << 0,
 	branchbelt	= 1 << 1,
 	hole		= 1 << 2,
@@ -477,6 +483,8 @@ public enum levelobject
 	crow		= 1 << 6,
 	meteo		= 1 << 7,
 	clowd		= 1 << 8,
+
+	barricademap	= (hole | clack),	// map obstacles
 }
 
 public enum fadestate
@@ -550,6 +558,7 @@ public enum stockitemid {
 	mana,
 	egg,
 	max,
+	takei,
 	
 	/// <summary>
 	/// These are caps, not item ids. They sit after max, so max still counts the 7 items.
@@ -593,6 +602,7 @@ public enum systemseid {
 	ok,
 	windowclose,
 	windowopen,
+	enter,
 }
 
 public enum mailstatus
@@ -629,6 +639,7 @@ public enum AdsEvent
 	click,
 	skip,
 	alldone,
+	done,
 };
 
 /// <summary>

@@ -68,17 +68,17 @@ public class ui : MonoBehaviour
         {
             _parameter[i] = new uiparameter();
         }
-        _parameter[(int)uiparameterid.num1].init("count1num", 0, 3, uinumber.alignid.left, -8);
-        _parameter[(int)uiparameterid.num2].init("count2num", 0, 3, uinumber.alignid.left, -8);
-        _parameter[(int)uiparameterid.num3].init("count3num", 0, 3, uinumber.alignid.left, -8);
-        _parameter[(int)uiparameterid.story].init("areanum", 0, 4, uinumber.alignid.left, -8);
+        _parameter[(int)uiparameterid.coin].init("count1num", 0, 3, uinumber.alignid.left, -8);
+        _parameter[(int)uiparameterid.mana].init("count2num", 0, 3, uinumber.alignid.left, -8);
+        _parameter[(int)uiparameterid.egg].init("count3num", 0, 3, uinumber.alignid.left, -8);
+        _parameter[(int)uiparameterid.floor].init("areanum", 0, 4, uinumber.alignid.left, -8);
         // Ten digits means distances display capped at 9999999999.
-        _parameter[(int)uiparameterid.distance].init("crimbdistnum", 0, 10, uinumber.alignid.right, 0);
+        _parameter[(int)uiparameterid.crimbdist].init("crimbdistnum", 0, 10, uinumber.alignid.right, 0);
         _parameter[(int)uiparameterid.distcountdown].init("distcountdown", 0, 13, uinumber.alignid.right, -8);
         _parameter[(int)uiparameterid.level].init("levelnum", 0, 3, uinumber.alignid.left, -8);
         // The label is attached after init because its offset uses the digit span computed by
         // setVal.
-        _parameter[(int)uiparameterid.story].label("sou",1);                                     //Layを拡張したので親ごと動かす
+        _parameter[(int)uiparameterid.floor].label("sou",1);                                     //Layを拡張したので親ごと動かす
 
         _helpericon = GameObject.Find("helpericon").transform;
         _helpergauge = GameObject.Find("helpergauge").transform;

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The scripts keep their state in statics, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a clean engine and a save folder of its own.
+/// </summary>
+public abstract class gametest : IDisposable
+{
+	protected readonly string m_dir = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+
+	protected gametest()
+	{
+		host.begin(m_dir);
+	}
+
+	public void Dispose()
+	{
+		if(Directory.Exists(m_dir)) {
+			Directory.Delete(m_dir, true);
+		}
+	}
+
+	/// <summary>
+	/// Quits and starts anew on the same save, as a second run of the app.
+	/// </summary>
+	protected void restart()
+	{
+		EngineLoop.Quit();
+		host.begin(m_dir);
+	}
+}
