@@ -14,6 +14,13 @@ public static class host
 		{ "start", start },
 		{ "ci", ci },
 		{ "title", title },
+		{ "firstplay", firstplay },
+		{ "taro", taro },
+		{ "bookkeeping", bookkeeping },
+		{ "shop", shop },
+		{ "lithograph", lithograph },
+		{ "help", help },
+		{ "letter", letter },
 	};
 
 	/// <summary>
@@ -140,6 +147,70 @@ public static class host
 		make("Main Camera").AddComponent<Camera>();
 	}
 
+	static ParticleSystem particle(string name, GameObject parent = null)
+	{
+		return make(name, parent).AddComponent<ParticleSystem>();
+	}
+
+	/// <summary>
+	/// Sets a private [SerializeField] field, as the editor does.
+	/// </summary>
+	static void serialized(object script, string field, object value)
+	{
+		script.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(script, value);
+	}
+
+	/// <summary>
+	/// The tutorial pages with their mascot and the two page buttons.
+	/// </summary>
+	static GameObject tutorial(string name)
+	{
+		GameObject obj = make(name);
+		image("Help_img", obj);
+		GameObject mascot = make("welreno", obj);
+		GameObject message = make("message", mascot);
+		make("fukidashi", message);
+		text("kawazutext", message);
+		make("face", make("clowd", mascot)).AddComponent<Animator>();
+		mascot.AddComponent<welreno>();
+		make("Seki_tap_L", obj).AddComponent<Button>();
+		make("Seki_tap_R", obj).AddComponent<Button>();
+		obj.AddComponent<tutorial>();
+		return obj;
+	}
+
+	/// <summary>
+	/// A talk window: face, text window and name plate, as messagewindow lays them out.
+	/// </summary>
+	static GameObject talkwindow(string name, GameObject parent, characterid who)
+	{
+		GameObject obj = make(name, parent);
+		image("face", obj);
+		text("text", make("window", obj)).gameObject.AddComponent<messagewindowtext>();
+		text("name", make("nameplate", obj));
+		obj.AddComponent<messagewindow>().m_charid = who;
+		return obj;
+	}
+
+	/// <summary>
+	/// A character as playercharacter expects one: the effect hook at child 0/0/2 and the cloth at
+	/// child 1/2.
+	/// </summary>
+	static void character(string path)
+	{
+		GameObject obj = prefab(path);
+		GameObject bones = make("bones", make("root", obj));
+		for(int i = 0; i < 3; i++) {
+			make("bone" + i, bones);
+		}
+		GameObject body = make("body", obj);
+		make("head", body);
+		make("skirt", body);
+		make("cloth", body).AddComponent<Cloth>();
+		obj.AddComponent<Animator>();
+		obj.AddComponent<playercharacter>();
+	}
+
 	//
 	// prefabs
 	//
@@ -179,6 +250,31 @@ public static class host
 		}
 		make("blocker", menu);
 		menu.AddComponent<scenebutton>()._recordicon = sprites("record", 2);
+
+		character("Prefabs/character/sailor");
+		character("Prefabs/character/kanikama");
+
+		GameObject plate = prefab("Prefabs/bookkeeping/plate");
+		text("label", plate);
+		text("valuetext", plate);
+		plate.AddComponent<bookkeepingplate>();
+
+		GameObject item = prefab("Prefabs/shop/itemplate");
+		item.AddComponent<Button>();
+		image("icon", item);
+		text("itemname", item);
+		image("mark", text("price", item).gameObject);
+		text("info", item);
+		text("itemnum", item);
+		serialized(item.AddComponent<itemplate>(), "priceicon", sprites("priceicon", 2));
+
+		GameObject letter = prefab("Prefabs/letter/letter");
+		letter.AddComponent<Button>();
+		image("img", letter);
+		make("num", letter).AddComponent<Image>().gameObject.AddComponent<commonnumber>();
+		letterobj script = letter.AddComponent<letterobj>();
+		script.open_pat = new Sprite { name = "open" };
+		script.close_pat = new Sprite { name = "close" };
 	}
 
 	//
@@ -219,6 +315,135 @@ public static class host
 		GameObject startbutton = button("startbutton", null, "onClick");
 		startbutton.AddComponent<startbutton>();
 		make("game").AddComponent<scene_title>().bgimage = sprites("titlebg", 2);
+	}
+
+	static void firstplay()
+	{
+		camera();
+		tutorial("tutorialobj");
+		commonbutton("startbutton", null);
+		make("game").AddComponent<scene_firstplay>();
+	}
+
+	static void taro()
+	{
+		camera();
+		make("treetop");
+		GameObject grow = make("growbutton");
+		foreach(string name in new[] { "100mana", "all", "cancel" }) {
+			commonbutton(name, grow);
+		}
+		GameObject cont = make("continuebutton");
+		commonbutton("yes", cont);
+		commonbutton("no", cont);
+		text("tarodialogtext", make("tarodialog"));
+		GameObject guide = make("taro");
+		make("body", guide);
+		GameObject face = make("face", guide);
+		make("mouth", face).AddComponent<Animator>();
+		make("eye", face).AddComponent<Animator>();
+		talkwindow("message", guide, characterid.taro);
+		button("prompt", guide, "onClick", null, 1);
+		guide.AddComponent<taro>();
+		text("manatext");
+		particle("01_Main");
+		particle("04_Kir");
+		particle("Kaw_ef_Moya");
+		GameObject gauge = make("distgauge");
+		foreach(string name in new[] { "base", "gauge", "marker" }) {
+			image(name, gauge);
+		}
+		gauge.AddComponent<distgauge>();
+		make("Kaw_ef_Gau");
+		GameObject game = make("game");
+		make("3d", game);
+		game.AddComponent<scene_taro>();
+	}
+
+	/// <summary>
+	/// The mail mark: child 1 shows the mail state, and a click opens the letters.
+	/// </summary>
+	static void tombo()
+	{
+		GameObject obj = button("tombo", null, "onClick");
+		make("wing", obj);
+		image("body", obj);
+		tombo script = obj.AddComponent<tombo>();
+		script.pat_nomail = new Sprite { name = "nomail" };
+		script.pat_getmail = new Sprite { name = "getmail" };
+		script.pat_readall = new Sprite { name = "readall" };
+	}
+
+	static void bookkeeping()
+	{
+		camera();
+		make("platelist");
+		tombo();
+		make("game").AddComponent<scene_bookkeeping>();
+	}
+
+	static void shop()
+	{
+		camera();
+		make("itemlist");
+		GameObject window = make("confirmwindow");
+		GameObject contents = make("contents", window);
+		image("confirmicon", contents);
+		GameObject texts = make("confirmtext", contents);
+		text("confirmname", texts);
+		image("mark", text("confirmprice", texts).gameObject);
+		text("confirminfo", texts);
+		text("confirmstock", texts);
+		make("Image", window);
+		serialized(window.AddComponent<confirmwindow>(), "priceicon", sprites("priceicon", 2));
+		make("game").AddComponent<scene_shop>();
+	}
+
+	static void lithograph()
+	{
+		camera();
+		GameObject dialog = make("dialog", make("exchange"));
+		text("Text", dialog);
+		dialog.AddComponent<exchangedialog>();
+		make("game").AddComponent<scene_lithograph>();
+	}
+
+	/// <summary>
+	/// A volume row: ten dots under base/value.
+	/// </summary>
+	static void volume(string name)
+	{
+		GameObject obj = make(name);
+		GameObject value = make("value", make("base", obj));
+		for(int i = 0; i < 10; i++) {
+			image("dot" + i, value);
+		}
+		soundvolume script = obj.AddComponent<soundvolume>();
+		script.pat_on = new Sprite { name = "on" };
+		script.pat_off = new Sprite { name = "off" };
+	}
+
+	static void help()
+	{
+		camera();
+		tutorial("tutorialobj");
+		volume("bgmvolume");
+		volume("sevolume");
+		GameObject close = make("webclosebutton");
+		close.AddComponent<Button>();
+		close.AddComponent<webclosebutton>();
+		make("game").AddComponent<scene_help>();
+	}
+
+	static void letter()
+	{
+		camera();
+		make("letterlist");
+		GameObject window = make("window", make("letterwindow"));
+		text("lettertext", window);
+		commonbutton("closebutton", window);
+		window.AddComponent<letterwindow>();
+		make("game").AddComponent<scene_letter>().numbersprites = sprites("num", 10);
 	}
 }
 

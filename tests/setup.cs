@@ -26,6 +26,31 @@ public abstract class gametest : IDisposable
 	}
 
 	/// <summary>
+	/// Changes the save before the game loads it.
+	/// </summary>
+	protected static void presave(Action<savedata> change)
+	{
+		savedata data = record.load();
+		change(data);
+		record.save(data);
+	}
+
+	/// <summary>
+	/// Opens a scene directly and runs it until its fade-in has ended.
+	/// </summary>
+	protected static void play(string scene, sceneid id)
+	{
+		host.open(scene);
+		Assert.True(host.until(() => host.settled(id)));
+	}
+
+	protected static void tap()
+	{
+		Input.Tap(Vector3.zero);
+		EngineLoop.Frame();
+	}
+
+	/// <summary>
 	/// Quits and starts anew on the same save, as a second run of the app.
 	/// </summary>
 	protected void restart()
