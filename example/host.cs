@@ -21,6 +21,8 @@ public static class host
 		{ "lithograph", lithograph },
 		{ "help", help },
 		{ "letter", letter },
+		{ "game", game },
+		{ "goal", goal },
 	};
 
 	/// <summary>
@@ -209,6 +211,87 @@ public static class host
 		make("cloth", body).AddComponent<Cloth>();
 		obj.AddComponent<Animator>();
 		obj.AddComponent<playercharacter>();
+		obj.AddComponent<clips>();
+	}
+
+	/// <summary>
+	/// Objects with an effect player each, as the effect roots hold them.
+	/// </summary>
+	static void effects(GameObject parent, params string[] names)
+	{
+		foreach(string name in names) {
+			GameObject obj = make(name, parent);
+			obj.AddComponent<ParticleSystem>();
+			obj.AddComponent<effectplayer>();
+		}
+	}
+
+	/// <summary>
+	/// A sprite-digit number: the template digit is child 0.
+	/// </summary>
+	static GameObject number(string name, GameObject parent)
+	{
+		GameObject obj = make(name, parent);
+		image("num", obj);
+		obj.AddComponent<uinumber>();
+		return obj;
+	}
+
+	static void gameprefabs()
+	{
+		foreach(string name in Enum.GetNames(typeof(itemtype))) {
+			GameObject obj = prefab("Prefabs/game/item/" + name);
+			make("model", obj);
+			obj.AddComponent<Rigidbody>();
+			obj.AddComponent<item>().itemtype = (itemtype)Enum.Parse(typeof(itemtype), name);
+		}
+		for(int i = 0; i < (int)itemeffetid.max; i++) {
+			GameObject obj = prefab("Prefabs/game/itemeffect/" + (itemeffetid)i);
+			make("effect", obj).AddComponent<gameeffect>().effse = gameseid.itemget;
+		}
+		prefab("Prefabs/game/map/block");
+		foreach(string name in new[] { "branch", "tree", "moya" }) {
+			prefab("Prefabs/game/decoration/" + name);
+		}
+		prefab("Prefabs/game/enemy/ufo").AddComponent<ufo>();
+		prefab("Prefabs/game/enemy/thundercloud").AddComponent<thundercloud>();
+		prefab("Prefabs/game/enemy/crow").AddComponent<crow>();
+		prefab("Prefabs/game/enemy/meteo").AddComponent<meteo>();
+		prefab("Prefabs/game/enemy/cloud").AddComponent<cloud>();
+		foreach(string name in new[] { "ufo", "thundercloud", "crow", "meteo", "cloud" }) {
+			make("icon", (GameObject)Resources.Load("Prefabs/game/enemy/" + name));
+		}
+
+		GameObject clear = prefab("Prefabs/game/result/stageclear");
+		image("bg", clear);
+		clear.AddComponent<stageclear>();
+
+		GameObject result = prefab("Prefabs/game/result/gameresult");
+		make("bg", result);
+		GameObject panel = make("result", result);
+		GameObject texts = make("text", panel);
+		foreach(string name in new[] { "score", "hiscore", "coin", "mana", "egg", "owncoin", "ownmana", "ownegg" }) {
+			text(name, texts);
+		}
+		GameObject buttons = make("button", panel);
+		commonbutton("top", buttons);
+		commonbutton("retry", buttons);
+		panel.AddComponent<gameresult>();
+		make("frame", result);
+		make("levelup", result).SetActive(false);
+
+		GameObject cont = prefab("Prefabs/game/ui/continuewindow");
+		make("bg", cont);
+		GameObject window = make("window", cont);
+		text("num", make("text", window));
+		GameObject choices = make("button", window);
+		foreach(string name in new[] { "consume", "exit", "ad" }) {
+			GameObject b = make(name, choices);
+			b.AddComponent<Button>();
+			text("label", b);
+		}
+		window.AddComponent<continuewindow>();
+		make("error", cont);
 	}
 
 	//
@@ -251,6 +334,8 @@ public static class host
 		make("blocker", menu);
 		menu.AddComponent<scenebutton>()._recordicon = sprites("record", 2);
 
+		gameprefabs();
+		goalprefabs();
 		character("Prefabs/character/sailor");
 		character("Prefabs/character/kanikama");
 
@@ -435,6 +520,116 @@ public static class host
 		make("game").AddComponent<scene_help>();
 	}
 
+	static void game()
+	{
+		GameObject game = make("game");
+		game.AddComponent<gamemanager>();
+		GameObject cam = make("Main Camera");
+		make("view", cam);
+		cam.AddComponent<Camera>();
+		cam.AddComponent<playercamera>();
+		GameObject canvas = make("Canvas");
+		GameObject ui = make("ui", make("hud", canvas));
+		foreach(string name in new[] { "count1num", "count2num", "count3num", "crimbdistnum", "distcountdown", "levelnum" }) {
+			number(name, ui);
+		}
+		GameObject area = make("area", ui);
+		number("areanum", area);
+		make("sou", area);
+		GameObject icons = make("helpericon", ui);
+		foreach(stockitemid id in new[] { stockitemid.nbarrier, stockitemid.hbarrier, stockitemid.wing }) {
+			GameObject icon = make(id.ToString(), icons);
+			text("text", icon);
+			GameObject count = make("count", icon);
+			for(int i = 0; i < 5; i++) {
+				image("count" + i, count);
+			}
+			icon.AddComponent<helpericon>().stockid = id;
+		}
+		GameObject gauges = make("helpergauge", ui);
+		for(int i = 0; i < 5; i++) {
+			GameObject gauge = make("gauge" + i, gauges);
+			image("fill", gauge);
+			gauge.AddComponent<helpergauge>();
+		}
+		ui.AddComponent<ui>().sprites = sprites("digit", 10);
+		GameObject gaugeobj = make("distgauge", canvas);
+		foreach(string name in new[] { "base", "gauge", "marker" }) {
+			image(name, gaugeobj);
+		}
+		gaugeobj.AddComponent<distgauge>();
+		GameObject pause = button("pausebutton", canvas, "onTogglePause");
+		pause.GetComponent<persistentcall>().target = game;
+		make("pausescreen", pause);
+		image("icon", pause);
+		GameObject kawazu = make("welreno", canvas);
+		text("text", make("bubble", kawazu));
+		kawazu.AddComponent<gamekawazu>();
+		GameObject debug = make("gamedebug", canvas);
+		text("debugtext", debug);
+		make("collision", debug).AddComponent<Button>();
+		make("skip", debug).AddComponent<Button>();
+		debug.AddComponent<gamedebug>();
+		text("collisiontext", canvas);
+
+		GameObject root = make("playerroot");
+		GameObject chara = make("character", root);
+		chara.transform.localPosition = new Vector3(0, 0, -gamemanager.PLAYERDIST);
+		effects(make("mapeffect", chara), "leaf1", "leaf2", "leaf3");
+		effects(make("enveffect", chara), "lea_rep", "inf");
+		effects(make("enemyeffect", chara), "shk_ins", "shk_ufo");
+		GameObject hit = make("playercollision", chara);
+		hit.tag = "itemcollision";
+		hit.AddComponent<CapsuleCollider>();
+		hit.AddComponent<playercollision>();
+		root.AddComponent<playerroot>();
+		effects(make("playereffect"), "accel", "foot");
+		effects(make("helpereffect"), "h_00", "h_01", "h_02", "h_03", "h_04");
+		make("demoanchor").AddComponent<gamedemo>();
+		make("map").AddComponent<map>();
+		make("item").AddComponent<itemmanager>();
+		make("itemeffect").AddComponent<itemeffect>();
+		make("enemyroot").AddComponent<enemy>();
+	}
+
+	static void goal()
+	{
+		camera();
+		particle("01_Top_Main");
+		particle("04_Top_Kir");
+		particle("Kaw_ef_Moya");
+		make("contents");
+		GameObject game = make("game");
+		make("3d", game);
+		game.AddComponent<scene_goal>();
+	}
+
+	static void goalprefabs()
+	{
+		for(int i = 0; i < 4; i++) {
+			GameObject kawazu = make("bigkawazu", prefab("Prefabs/top/pat_" + i));
+			GameObject body = make("body", kawazu);
+			make("face", body).AddComponent<Animator>();
+			body.AddComponent<bigkawazu>();
+			GameObject message = make("message", kawazu);
+			make("fukidashi", message);
+			text("talktext", message);
+		}
+		GameObject top = prefab("Prefabs/top/pat_4");
+		GameObject guide = make("taro", top);
+		make("taro_cloud", guide);
+		GameObject face = make("face", guide);
+		make("mouth", face).AddComponent<Animator>();
+		make("eye", face).AddComponent<Animator>();
+		GameObject message4 = make("message", guide);
+		make("fukidashi", message4);
+		text("talktext", message4);
+		guide.AddComponent<goal_taro>();
+		GameObject eff = make("eff", top);
+		make("eff0", eff);
+		make("eff1", eff);
+	}
+
 	static void letter()
 	{
 		camera();
@@ -455,19 +650,55 @@ public class persistentcall : MonoBehaviour
 	public string method;
 	public object arg;
 	public int up;
+	public GameObject target;
 
 	void Awake()
 	{
 		GetComponent<Button>().onClick.AddListener(() => {
-			Transform target = transform;
+			Transform to = target != null ? target.transform : transform;
 			for(int i = 0; i < up; i++) {
-				target = target.parent;
+				to = to.parent;
 			}
 			if(arg == null) {
-				target.SendMessage(method);
+				to.SendMessage(method);
 			} else {
-				target.SendMessage(method, arg);
+				to.SendMessage(method, arg);
 			}
 		});
+	}
+}
+
+/// <summary>
+/// The clips of a character's Animator: the start, jump and slide clips last half a second and
+/// raise their animation events at the end, as Unity's Animator would.
+/// </summary>
+public class clips : MonoBehaviour
+{
+	int _state = -1;
+	float _time;
+
+	void Update()
+	{
+		int state = GetComponent<Animator>().GetInteger("state");
+		if(state != _state) {
+			_state = state;
+			_time = 0.5f;
+		}
+		if(_time > 0) {
+			_time -= Time.deltaTime;
+			if(_time <= 0) {
+				switch((playerstate)state) {
+				case playerstate.start:
+					SendMessage("onStartDemoAnimEnd");
+					break;
+				case playerstate.jump:
+					SendMessage("onJumpAnimEnd");
+					break;
+				case playerstate.sliding:
+					SendMessage("onSlidingAnimEnd");
+					break;
+				}
+			}
+		}
 	}
 }

@@ -207,6 +207,7 @@ namespace UnityEngine
 		public static GameObject Register(string path, GameObject prefab)
 		{
 			prefab.m_prefab = true;
+			EngineLoop.m_roots.Remove(prefab);
 			_prefabs[path] = prefab;
 			return prefab;
 		}

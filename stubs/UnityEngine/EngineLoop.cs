@@ -20,6 +20,7 @@ namespace UnityEngine
 		internal static List<MonoBehaviour> m_behaviours = new List<MonoBehaviour>();
 		static List<Object> _destroy = new List<Object>();
 		static string _level;
+		static Dictionary<string, MethodInfo> _lifecycle = new Dictionary<string, MethodInfo>();
 
 		// Start for every script not yet started, then Update, coroutines, the deferred destroys and
 		// a pending level load, in Unity's order.
@@ -271,12 +272,16 @@ namespace UnityEngine
 		// Calls a lifecycle method by name, of any access, if the script has one.
 		static void Message(MonoBehaviour b, string name)
 		{
-			for(Type t = b.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
-				MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-				if(m != null) {
-					Call(m, b, null);
-					return;
+			string key = b.GetType().FullName + "." + name;
+			MethodInfo found;
+			if(!_lifecycle.TryGetValue(key, out found)) {
+				for(Type t = b.GetType(); t != typeof(MonoBehaviour) && found == null; t = t.BaseType) {
+					found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 				}
+				_lifecycle[key] = found;
+			}
+			if(found != null) {
+				Call(found, b, null);
 			}
 		}
 

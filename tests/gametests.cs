@@ -1,0 +1,87 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class gametests : gametest
+{
+	static Collider player { get { return GameObject.Find("playercollision").GetComponent<Collider>(); } }
+
+	static long ui(uiparameterid id)
+	{
+		return global::ui.getParameter(id).get();
+	}
+
+	/// <summary>
+	/// Opens the game on a grown tree and runs it until the climb has begun.
+	/// </summary>
+	public static void run(long growth, Action<savedata> change = null)
+	{
+		presave(d => {
+			d.m_bookkeeping.setValue((int)bookkeepingid.growth, growth);
+			d.m_gamesetting.flag.set(settingflag.flagval.firstplay);
+			if(change != null) {
+				change(d);
+			}
+		});
+		host.open("game");
+		Assert.True(host.until(() => gamemanager.m_gameseq == gameseq.play, 1200));
+	}
+
+	[Fact]
+	public void a_run_climbs_through_two_stages_banks_its_items_and_ends_in_the_clear_result_and_the_goal()
+	{
+		run(3000);
+		Assert.Equal(750, GameObject.Find("game").GetComponent<gamemanager>().cleardistance);
+		Assert.Equal(1, ui(uiparameterid.floor));
+		GameObject coin = null;
+		Assert.True(host.until(() => (coin = GameObject.Find("p_00(Clone)")) != null));
+		coin.SendMessage("OnTriggerEnter", player);
+		Assert.Equal(1, ui(uiparameterid.coin));
+
+		Assert.True(host.until(() => ui(uiparameterid.floor) == 2));
+		Assert.Equal(1, scenemanager.readrecord().m_stockitem.getValue(stockitemid.coin));
+		Assert.Equal(1, scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.totalcoin));
+		Assert.Equal(0, ui(uiparameterid.coin));
+		Assert.True(host.until(() => gamemanager.m_pastDist > 1400));
+		Assert.Equal(letterstatusid.receive, scenemanager.readrecord().m_letter.get(0));
+		Assert.True(scenemanager.readrecord().m_gamesetting.flag.check(settingflag.flagval.mailmark));
+
+		Assert.True(host.until(() => GameObject.Find("stageclear(Clone)") != null));
+		Assert.Equal(11, ui(uiparameterid.floor));
+		Assert.True(host.until(() => GameObject.Find("result/button/top") != null, 600));
+		Assert.Equal("閉じる", GameObject.Find("result/button/top/Text").GetComponent<Text>().text);
+		GameObject.Find("result/button/top").GetComponent<Button>().onClick.Invoke();
+		Assert.True(host.until(() => host.settled(sceneid.goal)));
+	}
+
+	[Fact]
+	public void arrow_keys_and_flicks_change_lanes_and_jump_and_slide()
+	{
+		run(3000);
+		GameObject game = GameObject.Find("game");
+		Input.Press(KeyCode.LeftArrow);
+		Assert.True(host.until(() => playerroot.getLine() == 0 && gamemanager.m_playerroot.getState() == playerstate.moveup, 60));
+		game.SendMessage("onFlickRight");
+		host.frames(1);
+		Assert.True(host.until(() => playerroot.getLine() == 1 && gamemanager.m_playerroot.getState() == playerstate.moveup, 60));
+		Input.Press(KeyCode.LeftArrow);
+		Input.Press(KeyCode.RightArrow);
+		host.frames(1);
+		Assert.True(host.until(() => gamemanager.m_playerroot.getState() == playerstate.moveup, 60));
+		Assert.Equal(0, playerroot.getLine());
+
+		host.frames(1);
+		Input.Press(KeyCode.UpArrow);
+		host.frames(1);
+		Assert.Equal(playerstate.jump, gamemanager.m_playerroot.getState());
+		Assert.True(host.until(() => gamemanager.m_playerroot.getState() == playerstate.moveup, 60));
+		host.frames(1);
+		game.SendMessage("onFlickDown");
+		host.frames(1);
+		Assert.Equal(playerstate.sliding, gamemanager.m_playerroot.getState());
+		Assert.Equal(0.5f, player.GetComponent<CapsuleCollider>().height);
+		Assert.True(host.until(() => gamemanager.m_playerroot.getState() == playerstate.moveup, 60));
+		Assert.Equal(2.0f, player.GetComponent<CapsuleCollider>().height);
+	}
+}
