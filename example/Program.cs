@@ -2,7 +2,9 @@
 //   dotnet run --project example                 boots start -> ci -> title and stops when the
 //                                                title waits for a tap
 //   dotnet run --project example -- <scene> ...  opens one scene directly, as the editor plays it,
-//                                                with --frames N, --tap F and --key F:Left|Right|Up|Down
+//                                                with --frames N, --tap F (the screen on frame F),
+//                                                --tap F:path (the button at that object path) and
+//                                                --key F:Left|Right|Up|Down
 // The save is kept under GAME_SAVE_DIR, or ./save when that is not set.
 using System;
 using System.Collections.Generic;
@@ -73,7 +75,7 @@ public static class Program
 				if(!input.ContainsKey(frame)) {
 					input[frame] = new List<string>();
 				}
-				input[frame].Add(args[i] == "--tap" ? "tap" : at[1]);
+				input[frame].Add(args[i] == "--tap" ? (at.Length > 1 ? "/" + at[1] : "tap") : at[1]);
 			}
 		}
 		host.open(args[0]);
@@ -82,6 +84,8 @@ public static class Program
 				foreach(string what in input[frame]) {
 					if(what == "tap") {
 						Input.Tap(Vector3.zero);
+					} else if(what.StartsWith("/")) {
+						GameObject.Find(what.Substring(1)).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 					} else {
 						Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), what + "Arrow"));
 					}

@@ -92,6 +92,11 @@ public static class host
 		return obj;
 	}
 
+	public static GameObject register(string path)
+	{
+		return prefab(path);
+	}
+
 	static GameObject prefab(string path)
 	{
 		return Resources.Register(path, new GameObject(path.Substring(path.LastIndexOf('/') + 1)));

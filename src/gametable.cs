@@ -74,7 +74,7 @@ public class stagedistance{
 		}
 		// Floor width is the stage span split evenly, e.g. entries 700 and 1400 give 100 per floor
 		// in stage 1.
-		int floordist = (int)((data[stage].dist - dist) / FLOORNUM);
+		long floordist = (data[stage].dist - dist) / FLOORNUM;
 		dist += (floordist * addfloor);
 
 		return dist;
