@@ -405,6 +405,38 @@ public static class host
 		GameObject startbutton = button("startbutton", null, "onClick");
 		startbutton.AddComponent<startbutton>();
 		make("game").AddComponent<scene_title>().bgimage = sprites("titlebg", 2);
+		paramedit();
+	}
+
+	/// <summary>
+	/// The debug editor: its button, then the screen with a row per value, the cursor, the step
+	/// and the edit buttons.
+	/// </summary>
+	static void paramedit()
+	{
+		GameObject debug = make("debug");
+		button("parameditbutton", debug, "onClick").AddComponent<paramedit>();
+		GameObject screen = make("editscreen", debug);
+		make("paramcursor", screen);
+		GameObject rows = make("valuebutton", screen);
+		for(int i = 0; i < 10; i++) {
+			text("value", editbutton("row" + i, rows, "onClickIndex", i));
+		}
+		text("addvaltext", screen);
+		editbutton("plus", screen, "onClickVal", 1);
+		editbutton("minus", screen, "onClickVal", -1);
+		editbutton("up", screen, "onClickKeta", 1);
+		editbutton("down", screen, "onClickKeta", -1);
+		editbutton("close", screen, "onClickClose", null);
+		editbutton("reset", screen, "onClickSaveReset", null);
+		screen.SetActive(false);
+	}
+
+	static GameObject editbutton(string name, GameObject parent, string method, object arg)
+	{
+		GameObject obj = button(name, parent, method, arg);
+		obj.AddComponent<parameditbutton>();
+		return obj;
 	}
 
 	static void firstplay()
@@ -528,7 +560,7 @@ public static class host
 	static void game()
 	{
 		GameObject game = make("game");
-		game.AddComponent<gamemanager>();
+		game.AddComponent<gamemanager>().pauseicon = sprites("pauseicon", 2);
 		GameObject cam = make("Main Camera");
 		make("view", cam);
 		cam.AddComponent<Camera>();

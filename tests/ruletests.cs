@@ -46,7 +46,7 @@ public class ruletests : gametest
 		Assert.Equal(0, levels.check(0, 999));
 		Assert.Equal(1, levels.check(0, 1000));
 		Assert.Equal(2, levels.check(0, 5999));
-		Assert.Equal(4, levels.check(4, 1000000));
+		Assert.Equal(148, levels.check(148, long.MaxValue));
 	}
 
 	[Fact]
