@@ -77,7 +77,7 @@ public class debugtests : gametest
 	[Fact]
 	public void the_game_debug_buttons_toggle_the_hit_flags_and_the_speed()
 	{
-		gametests.run(3000);
+		run(3000);
 		press("gamedebug/collision");
 		Assert.True(gamemanager.checkConditionFlag(conditionflag.dbgenemyhitoff));
 		Assert.True(gamemanager.checkConditionFlag(conditionflag.dbgmaphitoff));

@@ -13,7 +13,7 @@ public class gameovertests : gametest
 	/// </summary>
 	static void die(int stones, int gameovers = 0)
 	{
-		gametests.run(3000, d => {
+		run(3000, d => {
 			d.m_stockitem.setValue(stockitemid.maseki, stones);
 			d.m_gamesetting.gameovercount = gameovers;
 		});

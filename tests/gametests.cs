@@ -12,22 +12,6 @@ public class gametests : gametest
 		return global::ui.getParameter(id).get();
 	}
 
-	/// <summary>
-	/// Opens the game on a grown tree and runs it until the climb has begun.
-	/// </summary>
-	public static void run(long growth, Action<savedata> change = null)
-	{
-		presave(d => {
-			d.m_bookkeeping.setValue((int)bookkeepingid.growth, growth);
-			d.m_gamesetting.flag.set(settingflag.flagval.firstplay);
-			if(change != null) {
-				change(d);
-			}
-		});
-		host.open("game");
-		Assert.True(host.until(() => gamemanager.m_gameseq == gameseq.play, 1200));
-	}
-
 	[Fact]
 	public void a_run_climbs_through_two_stages_banks_its_items_and_ends_in_the_clear_result_and_the_goal()
 	{

@@ -8,7 +8,7 @@ public class pausetests : gametest
 	[Fact]
 	public void the_pause_button_stops_scaled_time_and_shows_the_pause_screen_and_a_second_press_resumes()
 	{
-		gametests.run(3000);
+		run(3000);
 		Button pause = GameObject.Find("pausebutton").GetComponent<Button>();
 		pause.onClick.Invoke();
 

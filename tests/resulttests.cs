@@ -23,7 +23,7 @@ public class resulttests : gametest
 	[Fact]
 	public void the_clear_result_keeps_the_bests_adds_the_experience_once_and_shows_the_level_up()
 	{
-		gametests.run(3000);
+		run(3000);
 		ui.getParameter(uiparameterid.coin).add(4);
 		toresult();
 
@@ -42,7 +42,7 @@ public class resulttests : gametest
 	[Fact]
 	public void a_run_without_a_level_up_goes_straight_to_its_button_and_a_worse_run_keeps_the_best()
 	{
-		gametests.run(900, d => {
+		run(900, d => {
 			d.m_bookkeeping.setValue((int)bookkeepingid.maxdistance, 5000);
 			d.m_bookkeeping.setValue((int)bookkeepingid.maxfloor, 20);
 		});
@@ -59,7 +59,7 @@ public class resulttests : gametest
 	public void the_best_floor_stops_at_the_last_floor_of_the_last_stage()
 	{
 		gamemanager.m_pastDist = gamemanager.MAXGROWTH - 400;
-		gametests.run(gamemanager.MAXGROWTH, d => d.m_bookkeeping.setValue((int)bookkeepingid.maxfloor, 30));
+		run(gamemanager.MAXGROWTH, d => d.m_bookkeeping.setValue((int)bookkeepingid.maxfloor, 30));
 		toresult();
 
 		Assert.Equal((scenemanager.m_gametable.m_stagedist.getStageMax() + 1) * 7 - 1, book(bookkeepingid.maxfloor));

@@ -62,7 +62,7 @@ public class ruletests : gametest
 		foreach(var step in new[] { new { dist = 600.0, level = 0 }, new { dist = 601.0, level = 1 }, new { dist = 4001.0, level = 4 } }) {
 			host.begin(m_dir);
 			gamemanager.m_pastDist = step.dist;
-			gametests.run(9000);
+			run(9000);
 			Assert.Equal(step.level, gamemanager.m_difficulty);
 		}
 	}

@@ -44,6 +44,22 @@ public abstract class gametest : IDisposable
 		Assert.True(host.until(() => host.settled(id)));
 	}
 
+	/// <summary>
+	/// Opens the game on a grown tree and runs it until the climb has begun.
+	/// </summary>
+	protected static void run(long growth, Action<savedata> change = null)
+	{
+		presave(d => {
+			d.m_bookkeeping.setValue((int)bookkeepingid.growth, growth);
+			d.m_gamesetting.flag.set(settingflag.flagval.firstplay);
+			if(change != null) {
+				change(d);
+			}
+		});
+		host.open("game");
+		Assert.True(host.until(() => gamemanager.m_gameseq == gameseq.play, 1200));
+	}
+
 	protected static void tap()
 	{
 		Input.Tap(Vector3.zero);
