@@ -85,7 +85,12 @@ public static class Program
 					if(what == "tap") {
 						Input.Tap(Vector3.zero);
 					} else if(what.StartsWith("/")) {
-						GameObject.Find(what.Substring(1)).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+						GameObject button = GameObject.Find(what.Substring(1));
+						if(button == null) {
+							Console.WriteLine("tap: no " + what.Substring(1) + " on frame " + frame);
+						} else {
+							button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+						}
 					} else {
 						Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), what + "Arrow"));
 					}
