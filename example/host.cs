@@ -92,12 +92,7 @@ public static class host
 		return obj;
 	}
 
-	public static GameObject register(string path)
-	{
-		return prefab(path);
-	}
-
-	static GameObject prefab(string path)
+	public static GameObject prefab(string path)
 	{
 		return Resources.Register(path, new GameObject(path.Substring(path.LastIndexOf('/') + 1)));
 	}
@@ -242,6 +237,16 @@ public static class host
 		return obj;
 	}
 
+	/// <summary>
+	/// An enemy: its script, and the icon that it turns to the camera as child 0.
+	/// </summary>
+	static void enemy<T>(string name) where T : Component, new()
+	{
+		GameObject obj = prefab("Prefabs/game/enemy/" + name);
+		make("icon", obj);
+		obj.AddComponent<T>();
+	}
+
 	static void gameprefabs()
 	{
 		foreach(string name in Enum.GetNames(typeof(itemtype))) {
@@ -258,14 +263,11 @@ public static class host
 		foreach(string name in new[] { "branch", "tree", "moya" }) {
 			prefab("Prefabs/game/decoration/" + name);
 		}
-		prefab("Prefabs/game/enemy/ufo").AddComponent<ufo>();
-		prefab("Prefabs/game/enemy/thundercloud").AddComponent<thundercloud>();
-		prefab("Prefabs/game/enemy/crow").AddComponent<crow>();
-		prefab("Prefabs/game/enemy/meteo").AddComponent<meteo>();
-		prefab("Prefabs/game/enemy/cloud").AddComponent<cloud>();
-		foreach(string name in new[] { "ufo", "thundercloud", "crow", "meteo", "cloud" }) {
-			make("icon", (GameObject)Resources.Load("Prefabs/game/enemy/" + name));
-		}
+		enemy<ufo>("ufo");
+		enemy<thundercloud>("thundercloud");
+		enemy<crow>("crow");
+		enemy<meteo>("meteo");
+		enemy<cloud>("cloud");
 
 		GameObject clear = prefab("Prefabs/game/result/stageclear");
 		image("bg", clear);

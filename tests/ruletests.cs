@@ -109,7 +109,7 @@ public class ruletests : gametest
 		Transform lights = host.make("lights").transform;
 		for(int i = 0; i < 6; i++) {
 			string name = string.Format("stageenv{0:D2}", i);
-			host.register("Prefabs/game/stageenv/" + name).AddComponent<stageenvironment>();
+			host.prefab("Prefabs/game/stageenv/" + name).AddComponent<stageenvironment>();
 		}
 		gamesetting setting = scenemanager.readrecord().m_gamesetting;
 		scenemanager.readrecord().m_bookkeeping.setValue((int)bookkeepingid.maxfloor, 7);
