@@ -55,7 +55,7 @@ namespace UnityEngine
 				string level = _level;
 				_level = null;
 				foreach(GameObject root in m_roots.ToArray()) {
-					if(!root.m_keep && !root.m_prefab) {
+					if(!root.m_keep) {
 						Destroy(root);
 					}
 				}
@@ -253,14 +253,7 @@ namespace UnityEngine
 
 		internal static void Step(MonoBehaviour b, Coroutine co)
 		{
-			bool more;
-			try {
-				more = co.m_routine.MoveNext();
-			} catch(TargetInvocationException e) {
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
-			}
-			if(!more) {
+			if(!co.m_routine.MoveNext()) {
 				b.m_coroutines.Remove(co);
 			} else if(co.m_routine.Current is WaitForSeconds w) {
 				co.m_resume = Time.time + w.m_seconds;
