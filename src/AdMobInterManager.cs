@@ -112,8 +112,10 @@ public class AdMobInterManager : MonoBehaviour
 
     public void Show()   //加载广告，如果没加载完成就开始计时
     {
-        // After a timeout, request a new ad before trying again.
+        // After a timeout, release the old ad and request a new one before trying again.
         if (AdsControll.instance.InterEvent == AdsEvent.error) {
+            interstitial.Destroy();
+            flag = false;
             Init();
         }
         // Set before showing or waiting, so the controller sees start and not the state left from

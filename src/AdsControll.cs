@@ -215,8 +215,8 @@ public class AdsControll : MonoBehaviour
 
 	public void ShowBanner_Mediation ()
 	{
-		// Unlike the other banner swaps, no Dispose message is sent here before destroying.
 		if (nowViewBanner != null) {
+			nowViewBanner.SendMessage ("Dispose");
 			Destroy (nowViewBanner);
 		}
 		nowViewBanner = Instantiate (Resources.Load ("Ads/AdMobBanner"))as GameObject;

@@ -37,16 +37,16 @@ public class NendAdBannerManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Does nothing until the first AdReceived callback has set isShow. It acts on a NendAdBanner
-	/// on this object itself, not on the child.
+	/// Does nothing until the first AdReceived callback has set isShow. It acts on the NendAdBanner
+	/// of the child.
 	/// </summary>
 	public bool Show ()
 	{
 		if (!isShow) {
 			return false;
 		}
-		nendAdBanner.GetComponent<NendAdBanner>().Resume ();
-		nendAdBanner.GetComponent<NendAdBanner>().Show ();
+		childObj.GetComponent<NendAdBanner>().Resume ();
+		childObj.GetComponent<NendAdBanner>().Show ();
 		
 		return true;
 	}
@@ -73,8 +73,8 @@ public class NendAdBannerManager : MonoBehaviour
 
 	public void Hide ()
 	{
-		nendAdBanner.GetComponent<NendAdBanner>().Hide ();
-		nendAdBanner.GetComponent<NendAdBanner>().Pause ();
+		childObj.GetComponent<NendAdBanner>().Hide ();
+		childObj.GetComponent<NendAdBanner>().Pause ();
 	}
 
 	/// <summary>

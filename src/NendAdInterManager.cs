@@ -29,12 +29,19 @@ public class NendAdInterManager : MonoBehaviour
 	{
 	}
 
+	void OnDestroy ()
+	{
+		NendAdInterstitial.Instance.AdLoaded -= OnFinishLoadInterstitialAd;
+		NendAdInterstitial.Instance.AdShown -= OnShowInterstitialAd;
+		NendAdInterstitial.Instance.AdClicked -= OnClickInterstitialAd;
+	}
+
 	public void ShowNendAdInter ()
 	{
 		apiKey = ANDROID_API;
 		spotID = ANDROID_SPOT;
-		// While a child exists, further requests are ignored; it is cleared only in the click
-		// handler.
+		// While a child exists, further requests are ignored; it is cleared when the ad is clicked
+		// or closed, or fails to load or show.
 		if (childObj != null) {
 			Debug.Log ("NendAdInterstitial already instatiated");
 			return;
@@ -43,9 +50,12 @@ public class NendAdInterManager : MonoBehaviour
 		childObj = Instantiate (Resources.Load ("Ads/NendAdInterstitial"))as GameObject;
 		childObj.transform.parent = gameObject.transform;
 
-		// The handlers are added on every new load and are never removed, so later loads invoke
-		// each handler once for every time it was subscribed.
+		// The shared instance keeps its handlers, so each is removed before it is added again and
+		// is subscribed once; OnDestroy removes them.
 		NendAdInterstitial.Instance.Load (apiKey, spotID);
+		NendAdInterstitial.Instance.AdLoaded -= OnFinishLoadInterstitialAd;
+		NendAdInterstitial.Instance.AdShown -= OnShowInterstitialAd;
+		NendAdInterstitial.Instance.AdClicked -= OnClickInterstitialAd;
 		NendAdInterstitial.Instance.AdLoaded += OnFinishLoadInterstitialAd;
 		NendAdInterstitial.Instance.AdShown += OnShowInterstitialAd;
 		NendAdInterstitial.Instance.AdClicked += OnClickInterstitialAd;
@@ -73,6 +83,9 @@ public class NendAdInterManager : MonoBehaviour
 		childObj = Instantiate (Resources.Load ("Ads/NendAdInterstitial"))as GameObject;
 
 		NendAdInterstitial.Instance.Load (apiKey, spotID);
+		NendAdInterstitial.Instance.AdLoaded -= OnFinishLoadInterstitialAd;
+		NendAdInterstitial.Instance.AdShown -= OnShowInterstitialAd;
+		NendAdInterstitial.Instance.AdClicked -= OnClickInterstitialAd;
 		NendAdInterstitial.Instance.AdLoaded += OnFinishLoadInterstitialAd;
 		NendAdInterstitial.Instance.AdShown += OnShowInterstitialAd;
 		NendAdInterstitial.Instance.AdClicked += OnClickInterstitialAd;
@@ -87,9 +100,13 @@ public class NendAdInterManager : MonoBehaviour
 		// Events for other spots are ignored, because the SDK instance is shared.
 		if (args.SpotId == spotID) {
 			Debug.Log ("広告のロードイベントを受け取りました。NendInter:SpotID=" + args.SpotId);
-			// This is set for any status, including failures, so a later Show may be attempted
-			// after a failed load.
-			isShow = true;
+			// Only a successful load makes the ad ready to Show; a failed one releases the child so
+			// that a later request loads again.
+			isShow = (args.StatusCode == NendAdInterstitialStatusCode.SUCCESS);
+			if (!isShow) {
+				Destroy (childObj);
+				childObj = null;
+			}
 			switch (args.StatusCode) {
 			case NendAdInterstitialStatusCode.FAILED_AD_REQUEST:
 				Debug.Log ("NendAdInterstitialStatusCode.FAILED_AD_REQUEST");
@@ -125,6 +142,8 @@ public class NendAdInterManager : MonoBehaviour
 
 				break;
 			default:
+				Destroy (childObj);
+				childObj = null;
 				EventShowFailed ();
 				break;
 			}

@@ -27,13 +27,12 @@ public class iMobileBannerManager : MonoBehaviour
 
 
 	/// <summary>
-	/// This only sets the flag and never calls the SDK; ShowiMobileBanner will then skip its
-	/// registration.
+	/// Registers and shows the banner through ShowiMobileBanner unless one is already showing.
 	/// </summary>
 	public bool Show ()
 	{
 		if (!isShowing) {
-			isShowing = true;
+			ShowiMobileBanner ();
 		}
 		return true;
 	}

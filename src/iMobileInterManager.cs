@@ -43,12 +43,14 @@ public class iMobileInterManager : MonoBehaviour
 
 	#region 22200000 Inter CLick
 	/// <summary>
-	/// Depends on mediaKey and spotID having been set by an earlier ShowiMobileInter.
+	/// Depends on mediaKey and spotID having been set by an earlier ShowiMobileInter; the observer
+	/// that a close removed is added again.
 	/// </summary>
 	public void ClickiMobileInter ()
 	{
 		if (!isShowing) {
 			isShowing = true;
+			IMobileSdkAdsUnityPlugin.addObserver (gameObject.name);
 			IMobileSdkAdsUnityPlugin.registerFullScreen ("YOUR_IMOBILE_PUBLISHER_ID", mediaKey, spotID);
 			IMobileSdkAdsUnityPlugin.start (spotID);
 		}
@@ -92,10 +94,10 @@ public class iMobileInterManager : MonoBehaviour
 	{
 		if (value == spotID) {
 			Debug.Log ("広告を閉じました。iMobileInter:SpotID=" + value);
+			// Cleanup runs only for this spot's close, not for another spot's.
+			IMobileSdkAdsUnityPlugin.removeObserver (gameObject.name);
+			IMobileSdkAdsUnityPlugin.stop (spotID);
+			isShowing = false;
 		}
-		// Cleanup runs for a close event from any spot, not only this one.
-		IMobileSdkAdsUnityPlugin.removeObserver (gameObject.name);
-		IMobileSdkAdsUnityPlugin.stop (spotID);
-		isShowing = false;
 	}
 }

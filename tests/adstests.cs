@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using GoogleMobileAds.Api;
+using NendUnityPlugin.AD;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +26,71 @@ public class adstests : gametest
 		scenemanager.changeScene(sceneid.title, 0.5f);
 		Assert.True(host.until(() => host.settled(sceneid.title)));
 		Assert.Equal(AdsEvent.showing, AdsControll.instance.BannerEvent);
+		BannerView shown = bannerview();
+		AdsControll.instance.ShowBanner_Mediation();
+		host.frames(1);
+		Assert.False(shown.m_shown);
+		Assert.True(bannerview().m_shown);
+	}
+
+	static BannerView bannerview()
+	{
+		FieldInfo field = typeof(AdMobBannerManager).GetField("bannerView", BindingFlags.Instance | BindingFlags.NonPublic);
+		return (BannerView)field.GetValue(AdsControll.instance.GetComponentInChildren<AdMobBannerManager>());
+	}
+
+	[Fact]
+	public void a_nend_banner_hides_and_shows_the_banner_of_its_child()
+	{
+		host.open("title");
+		host.frames(1);
+		host.prefab("Ads/NendAdBanner").AddComponent<NendAdBannerManager>();
+		host.prefab("Ads/NendAdBannerin").AddComponent<NendAdBanner>();
+		AdsControll.instance.ShowBanner_NendAd();
+		NendAdBannerManager manager = AdsControll.instance.GetComponentInChildren<NendAdBannerManager>();
+		NendAdBanner banner = manager.GetComponentInChildren<NendAdBanner>();
+		manager.OnFinishedLoadBanerAd(banner, EventArgs.Empty);
+
+		manager.Hide();
+		Assert.False(banner.m_shown);
+		Assert.True(banner.m_paused);
+		Assert.True(manager.Show());
+		Assert.True(banner.m_shown);
+		Assert.False(banner.m_paused);
+	}
+
+	/// <summary>
+	/// An i-mobile observer of its own that hears which spots are shown.
+	/// </summary>
+	class spotprobe : MonoBehaviour
+	{
+		public List<string> m_shown = new List<string>();
+
+		void imobileSdkAdsSpotDidShow(string spot)
+		{
+			m_shown.Add(spot);
+		}
+	}
+
+	[Fact]
+	public void i_mobile_ads_show_once_asked_and_a_full_screen_ad_heeds_only_its_own_close()
+	{
+		spotprobe probe = host.make("probe").AddComponent<spotprobe>();
+		IMobileSdkAdsUnityPlugin.addObserver("probe");
+		host.make("iMobileBanner").AddComponent<iMobileBannerManager>().Show();
+		Assert.Single(probe.m_shown);
+
+		GameObject inter = host.make("iMobileInter");
+		iMobileInterManager manager = inter.AddComponent<iMobileInterManager>();
+		manager.ShowiMobileInter();
+		Assert.Equal(2, probe.m_shown.Count);
+		inter.SendMessage("imobileSdkAdsSpotDidClose", probe.m_shown[0]);
+		manager.ClickiMobileInter();
+		Assert.Equal(2, probe.m_shown.Count);
+		inter.SendMessage("imobileSdkAdsSpotDidClose", probe.m_shown[1]);
+		manager.ClickiMobileInter();
+		Assert.Equal(3, probe.m_shown.Count);
+		Assert.Equal(probe.m_shown[1], probe.m_shown[2]);
 	}
 
 	[Fact]
