@@ -182,11 +182,10 @@ public static class host
 	}
 
 	/// <summary>
-	/// A talk window: face, text window and name plate, as messagewindow lays them out.
+	/// Makes obj a talk window: face, text window and name plate, as messagewindow lays them out.
 	/// </summary>
-	static GameObject talkwindow(string name, GameObject parent, characterid who)
+	public static GameObject talkwindow(GameObject obj, characterid who)
 	{
-		GameObject obj = make(name, parent);
 		image("face", obj);
 		text("text", make("window", obj)).gameObject.AddComponent<messagewindowtext>();
 		text("name", make("nameplate", obj));
@@ -466,7 +465,7 @@ public static class host
 		GameObject face = make("face", guide);
 		make("mouth", face).AddComponent<Animator>();
 		make("eye", face).AddComponent<Animator>();
-		talkwindow("message", guide, characterid.taro);
+		talkwindow(make("message", guide), characterid.taro);
 		button("prompt", guide, "onClick", null, 1);
 		guide.AddComponent<taro>();
 		text("manatext");

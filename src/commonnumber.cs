@@ -23,8 +23,6 @@ public class commonnumber : MonoBehaviour {
 	}
 
 	void OnDestroy() {
-		// Clears the shared sprites for all instances; others need init again before setValue.
-		commonnumber._pattern = null;
 		this._images = null;
 	}
 	
@@ -100,8 +98,8 @@ public class commonnumber : MonoBehaviour {
 			px = 0;
 			break;
 		case commonnumber.alignid.center:
-			// E.g. deta 3 and pitch 20 start at 20, placing digits at 20, 40 and 60.
-			px = ssy * (((float)deta / 2) - 0.5f);
+			// E.g. deta 3 and pitch 20 start at -20, placing digits at -20, 0 and 20.
+			px = -ssy * (((float)deta / 2) - 0.5f);
 			break;
 		case commonnumber.alignid.right:
 			// Right alignment puts the units digit at 0, e.g. -40, -20, 0 for three digits.

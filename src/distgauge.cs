@@ -82,9 +82,10 @@ public class distgauge : MonoBehaviour {
 			case seq.anim0wait:
 				break;
 			case seq.anim1:
-				// _effect may be null if the effect object was not found in Start, and this line
-				// does not check for that.
-				_effect.SetActive(true);		
+				// _effect is null when the effect object was not found in Start.
+				if(_effect != null) {
+					_effect.SetActive(true);
+				}
 				iTween.Stop(gameObject);
 				iTween.ValueTo(
 					gameObject, iTween.Hash(

@@ -78,7 +78,8 @@ void onInEnd() {
 }
 
 void onOutEnd() {
-		// Messages queued during the slide out bring the bubble straight back in.
+		// Messages queued during the slide out bring the bubble straight back in, out of a forced
+		// slide out too.
 		if (textlist.Count == 0) {
 				state = 0;
 				iTween.Stop(gameObject);
@@ -86,6 +87,8 @@ void onOutEnd() {
 				_forceout = false;
 		}
 		else {
+				state = 1;
+				_forceout = false;
 				iTween.ValueTo (gameObject, iTween.Hash ("from", 0.0f,"to", 1.0f, "time", 0.5f, "onupdate", "move","oncomplete","onInEnd"));
 		}
 }

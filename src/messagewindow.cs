@@ -233,8 +233,8 @@ public class messagewindow : MonoBehaviour {
 	)
 	{
 		Vector3 pos;
-		// windowside has no zero value, so left and right both take the else branch.
-		if(side == 0){
+		// Each side starts on its own side of the centre, as the slide in does.
+		if(side == windowside.right){
 			pos = new Vector3(100,200,0);
 		}else{
 			pos = new Vector3(-100,200,0);
@@ -245,6 +245,6 @@ public class messagewindow : MonoBehaviour {
 		window.m_charid = charid;
 		window.m_side = side;
 		window.m_text = inittext;
-		window.setup();
+		// Start runs setup with these values once the window's parts are found.
 	}
 }

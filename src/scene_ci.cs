@@ -15,8 +15,8 @@ public class scene_ci : MonoBehaviour {
 	float _time;
 
 	void Start () {
-		// Registers this scene, sets the fade speed and raises init flag 1 before Update polls the
-		// init state.
+		// Registers this scene, sets the fade speed and raises one init flag, bit 0, before Update
+		// polls the init state.
 		scenemanager.sceneSet(sceneid.ci, true);
 		scenemanager.SetFadeSpeed(1.0f);
 		scenemanager.setInitFlag(1);

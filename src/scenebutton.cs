@@ -119,7 +119,6 @@ public class scenebutton : MonoBehaviour {
 				soundmanager.bgmStop(0.5f);
 			}
 
-			soundmanager.systemsePlay(systemseid.ok,soundchannelid.oneshot);
 			scenemanager.changeScene(next,0.5f);
 		}
 	}
@@ -173,8 +172,8 @@ public class scenebutton : MonoBehaviour {
 
 	public void disable(bool sw)
 	{
-		// The flag makes repeat calls do nothing; re-enabling follows the scene rule alone, not
-		// the stageclear lock in updateButton.
+		// The flag makes repeat calls do nothing; re-enabling follows updateButton, the stageclear
+		// lock included.
 		if(sw == true && _disableButton == false){
 			for(int i=0;i<6;i++){
 				Button btn = transform.GetChild(i).gameObject.GetComponent<Button>();
@@ -183,12 +182,7 @@ public class scenebutton : MonoBehaviour {
 
 			_disableButton = true;
 		}else if(sw == false && _disableButton == true){
-			sceneid id = scenemanager.getSceneId(scenetype.current);
-			for(int i=0;i<6;i++){
-				sceneid sid = convertScenenId(i);
-				Button btn = transform.GetChild(i).gameObject.GetComponent<Button>();
-				btn.interactable = !(sid == id);
-			}
+			updateButton();
 
 			_disableButton = false;
 		}

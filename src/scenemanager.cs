@@ -222,9 +222,9 @@ public class scenemanager : MonoBehaviour {
 
 		_yesnobutton.SendMessage("init",_config);
 
-		// In the game scene the scene button is not blocked, since isNeedSceneButton keeps no
-		// button there.
-		if(_sceneid[(int)scenetype.current] != sceneid.game){
+		// Scenes where isNeedSceneButton keeps no button, the game scene among them, have none to
+		// block.
+		if(_sceneid[(int)scenetype.current] != sceneid.game && _scenebutton != null){
         	_scenebutton.SendMessage("block",true);
         }
 	}
@@ -237,7 +237,7 @@ public class scenemanager : MonoBehaviour {
 
 		_yesnobutton.SetActive(false);
 
-		if(_sceneid[(int)scenetype.current] != sceneid.game){
+		if(_sceneid[(int)scenetype.current] != sceneid.game && _scenebutton != null){
         	_scenebutton.SendMessage("block",false);
         }
 	}

@@ -98,9 +98,9 @@ public class soundmanager : MonoBehaviour {
 
     	public void fade(float volume, float time)
      	{
-           	// Ignored if the target equals the current target or time is 0 or less; direction
-           	// comes from comparing against the last set volume.
-           	if(destvolume != volume && time > 0.0f){
+           	// Ignored if the target equals the target of a running fade or time is 0 or less;
+           	// direction comes from comparing against the last set volume.
+           	if((destvolume != volume || mode == chmode.none) && time > 0.0f){
     			destvolume = volume;
     			desttime = time;
     			tmptime = 0;
@@ -189,11 +189,11 @@ public class soundmanager : MonoBehaviour {
 			setVolume(soundtype.systemse,  scenemanager.readrecord().m_gamesetting.sevolume,true);
 
 			_bStandby = true;
-            // A BGM requested before standby is held and played here; bgmid none, as 0, means
-            // nothing is held.
+            // A BGM requested before standby is held and played here with its loop flag; bgmid
+            // none, as 0, means nothing is held.
             if ((int)_reserveBGM != 0)
             {
-				bgmPlay(_reserveBGM,true);
+				bgmPlay(_reserveBGM,_reserveLoop);
 				_reserveBGM = bgmid.none;
             }
         }
@@ -204,8 +204,8 @@ public class soundmanager : MonoBehaviour {
     }
 
     public static void seName(string dirname){
- 		// Reloads only after standby; before that, Start loads the stored name.
- 		if(_sename != dirname && _bStandby){
+ 		// Reloads once Start has made the lists; before that, Start loads the stored name.
+ 		if(_sename != dirname && _selist != null){
      		seLoad(dirname);
      	}
      	
@@ -274,6 +274,7 @@ public class soundmanager : MonoBehaviour {
     }
 
     static bgmid _reserveBGM;    
+    static bool _reserveLoop;
     static bgmid _lastBGM;
     
     public static void bgmPlay(bgmid id, bool bLoop = true){
@@ -294,6 +295,7 @@ public class soundmanager : MonoBehaviour {
     		_lastBGM = id;
 		}else{
 			_reserveBGM = id;
+			_reserveLoop = bLoop;
 		}
 
     }

@@ -43,14 +43,16 @@ public class startbutton : MonoBehaviour
 
 	public void homepos()
 	{
-		// Jumps to x = 0 with no tween and enables the button at once.
-		this.transform.localPosition = Vector3.zero;
+		// Jumps to the placed x with no tween and enables the button at once.
+		Vector3 v = this.transform.localPosition;
+		v.x = _endpos;
+		this.transform.localPosition = v;
 		onMoveEnd();
 	}
 
 	public void move()
 	{
 		// The button becomes usable only when the tween's oncomplete calls onMoveEnd.
-		iTween.MoveTo(this.gameObject,iTween.Hash("x",0, "islocal",true, "time", 0.5F,"oncomplete","onMoveEnd", "easetype",iTween.EaseType.spring));
+		iTween.MoveTo(this.gameObject,iTween.Hash("x",_endpos, "islocal",true, "time", 0.5F,"oncomplete","onMoveEnd", "easetype",iTween.EaseType.spring));
 	}
 }

@@ -63,11 +63,10 @@ public class taro : MonoBehaviour
 			if (msgscript.isOut ()) {
 				this.transform.GetChild (3).gameObject.SetActive (true);
 
-				// With enough mana the confirm dialog opens right after the greeting. Otherwise
-				// two follow-up hints play in turn.
+				// With enough mana the confirm dialog opens right after the greeting, and onClick
+				// moves on to its question. Otherwise two follow-up hints play in turn.
 				if (scene_taro.isEnableGrowth () == true) {
 					onClick ();
-					_seq = seq.inputwait;
 				} else {
 					string hyahaya = string.Format ("{0}マナ以上無いと樹を伸ばすことが出来ないよ", scene_taro.MINMANA);
 					message (hyahaya, 3f);

@@ -73,10 +73,10 @@ public class tutorial : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// The mascot may not be ready in Start, so the page 0 text is sent once it wakes; the flag
-		// keeps it from repeating.
+		// The mascot may not be ready in Start, so the current page's text is sent once it wakes;
+		// the flag keeps it from repeating.
 		if (!_kawazuready && _kawazuscript.isReady ()) {
-			_kawazuscript.message (_text [0]);
+			_kawazuscript.message (_text [_currentpage]);
 			_kawazuready = true;
 		}
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class uiigunorehit : MonoBehaviour
+public class uiigunorehit : MonoBehaviour, ICanvasRaycastFilter
 {
 
     /// <summary>

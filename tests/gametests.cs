@@ -68,4 +68,50 @@ public class gametests : gametest
 		Assert.True(host.until(() => gamemanager.m_playerroot.getState() == playerstate.moveup, 60));
 		Assert.Equal(2.0f, player.GetComponent<CapsuleCollider>().height);
 	}
+
+	[Fact]
+	public void a_message_during_the_forced_slide_out_after_a_pause_brings_the_bubble_back_with_its_text()
+	{
+		GameObject kawazu = host.make("welreno");
+		GameObject bubble = host.make("bubble", kawazu);
+		host.make("text", bubble).AddComponent<Text>();
+		kawazu.AddComponent<gamekawazu>();
+		host.frames(1);
+		kawazu.SetActive(true);
+		kawazu.SendMessage("action", gamekawazu.actionid.goal);
+		host.frames(40);
+		Time.timeScale = 0;
+		host.frames(1);
+		Time.timeScale = 1;
+		host.frames(10);
+		kawazu.SendMessage("action", gamekawazu.actionid.mail);
+		host.frames(60);
+
+		Assert.True(bubble.activeSelf);
+		Assert.Equal("手紙を見つけたぞい！", bubble.GetComponentInChildren<Text>().text);
+	}
+
+	[Fact]
+	public void a_centred_number_sits_around_its_anchor_and_outlives_another_number()
+	{
+		Sprite[] digits = new Sprite[10];
+		for(int i = 0; i < digits.Length; i++) {
+			digits[i] = new Sprite { rect = new Rect(0, 0, 20, 20) };
+		}
+		commonnumber[] numbers = new commonnumber[2];
+		for(int i = 0; i < numbers.Length; i++) {
+			GameObject obj = host.make("number" + i);
+			obj.AddComponent<Image>();
+			numbers[i] = obj.AddComponent<commonnumber>();
+			numbers[i].align = commonnumber.alignid.center;
+			numbers[i].init(digits);
+		}
+		UnityEngine.Object.Destroy(numbers[1].gameObject);
+		host.frames(1);
+		numbers[0].setValue(123);
+
+		Assert.Equal(-20, GameObject.Find("number0/num100").GetComponent<RectTransform>().anchoredPosition.x);
+		Assert.Equal(0, GameObject.Find("number0/num10").GetComponent<RectTransform>().anchoredPosition.x);
+		Assert.Equal(20, numbers[0].GetComponent<RectTransform>().anchoredPosition.x);
+	}
 }

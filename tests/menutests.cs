@@ -46,6 +46,10 @@ public class menutests : gametest
 		button(2).onClick.Invoke();
 		Assert.True(host.until(() => host.settled(sceneid.bookkeeping)));
 		Assert.False(button(1).interactable);
+		scenemanager.disableSceneButton(true);
+		scenemanager.disableSceneButton(false);
+		Assert.False(button(1).interactable);
+		Assert.True(button(0).interactable);
 	}
 
 	[Fact]

@@ -49,6 +49,22 @@ public class pausetests : gametest
 	}
 
 	[Fact]
+	public void the_yes_no_dialog_opens_and_closes_in_a_scene_that_keeps_no_menu()
+	{
+		play("firstplay", sceneid.firstplay);
+		bool answered = false;
+		yesnoconfig config = new yesnoconfig();
+		config.yesfunc = () => true;
+		config.nofunc = () => answered = true;
+		scenemanager.setYesNoButton(config);
+		host.frames(1);
+		GameObject.Find("canvasobject/yesno/no").GetComponent<Button>().onClick.Invoke();
+
+		Assert.True(answered);
+		Assert.True(host.until(() => GameObject.Find("canvasobject/yesno") == null, 60));
+	}
+
+	[Fact]
 	public void an_init_flag_cleared_twice_is_set_again_and_holds_the_scene_change()
 	{
 		host.open("help");

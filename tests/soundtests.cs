@@ -51,6 +51,17 @@ public class soundtests : gametest
 	}
 
 	[Fact]
+	public void a_sound_folder_named_after_start_but_before_standby_is_loaded_at_once()
+	{
+		host.make("soundmanager").AddComponent<soundmanager>();
+		host.frames(1);
+		soundmanager.seName("game");
+		soundmanager.sePlay((int)gameseid.jump, soundchannelid.se1);
+
+		Assert.Equal("sound/se/game/jump", channel(soundchannelid.se1).clip.name);
+	}
+
+	[Fact]
 	public void the_same_music_again_carries_on_and_other_music_replaces_it()
 	{
 		play("title", sceneid.title);

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -45,6 +46,29 @@ public class tarotests : gametest
 		Assert.True(host.until(distgauge.isAnimEnd, 600));
 		Assert.Equal(20, GameObject.Find("treetop").transform.localPosition.y);
 		Assert.False(scene_taro.isEnableGrowth());
+	}
+
+	[Fact]
+	public void the_gauge_animation_ends_where_its_effect_object_is_missing()
+	{
+		SceneManager.sceneLoaded += (scene, mode) => GameObject.Find("Kaw_ef_Gau").name = "none";
+		taro(350);
+		press("growbutton/100mana");
+
+		Assert.True(host.until(distgauge.isAnimEnd, 600));
+	}
+
+	[Fact]
+	public void a_created_talk_window_is_laid_out_once_when_it_starts()
+	{
+		host.talkwindow(host.prefab("Prefabs/game/ui/talkwindow"), characterid.taro);
+		gamemanager.m_uiroot = host.make("ui").transform;
+		messagewindow.create(characterid.taro, messagewindow.windowside.right, "hello");
+		host.frames(1);
+
+		Transform window = gamemanager.m_uiroot.GetChild(0);
+		Assert.Equal(200, window.Find("face").localPosition.x);
+		Assert.Equal(-120, window.Find("nameplate").localPosition.x);
 	}
 
 	[Fact]
