@@ -21,7 +21,7 @@ public class enemydata {
 		}
 		// Prefabs load lazily on first creation. baseinit is sent so every spawned enemy gets its
 		// data and id before its own Update runs.
-		GameObject obj  = Object.Instantiate( prefab , pos , new Quaternion() ) as GameObject;
+		GameObject obj  = Object.Instantiate( prefab , pos , Quaternion.identity ) as GameObject;
 		obj.SendMessage("baseinit",this);
 		return obj;
 	}

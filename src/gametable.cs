@@ -34,9 +34,8 @@ public class stagedistance{
 					prevFloorDist = val.dist;
 					result++;
 				}else{
-					// Floor width here is this entry's total distance divided by FLOORNUM, not the
-					// width of the stage itself.
-					floorDist = val.dist / FLOORNUM;
+					// Floor width is the stage span split evenly, as in getFloorDistance.
+					floorDist = (val.dist - prevFloorDist) / FLOORNUM;
 					long gap = (long)(dist - prevFloorDist);
 					for(int i=0;i<FLOORNUM;i++){
 						if((1+i) * floorDist < gap){
@@ -146,14 +145,14 @@ public class playerlevel{
 	}
 
 	/// <summary>
-	/// Returns the highest level whose next threshold is still above exp; near the end of the table
-	/// the level is left unchanged.
+	/// Returns the highest level whose next threshold is still above exp, or the last level once
+	/// every threshold is reached; near the end of the table the level is left unchanged.
 	/// </summary>
 	public int check(int curlevel, long exp)
 	{
 		if(curlevel < data.Count-2){
 			for(int i=curlevel;i<getMaxLevel();i++){
-				if(data[i+1].exp > exp){
+				if(i+1 == getMaxLevel() || data[i+1].exp > exp){
 					return i;
 				}
 			}

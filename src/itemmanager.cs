@@ -142,8 +142,8 @@ public class itemmanager : MonoBehaviour {
 							if(type4 && i == 3) {	//フィーバー時にかるーの出さない
 								break;
 							}
-							// In fever every slot refires every 0.3 s.
-							_puttimer [i] = type4 ? 0.3f : _puttimevalue [i];
+							// In fever each slot refires at its fever interval.
+							_puttimer [i] = type4 ? _fevertimevalue [i] : _puttimevalue [i];
 							_putlist.Add (i);
 						}
 					}
@@ -361,9 +361,9 @@ public class itemmanager : MonoBehaviour {
 					return;
 				}
 			} else if (itemid == 0) {
-				// No coin streaks while fever is running; an exact zero timer means fever was
-				// never started or was reset.
-				if (_helpertimer [4] == 0) {		//コインマレットが入ってきたらコインつーちゃ出ない
+				// No coin streaks while fever is running; a timer at or below zero means fever
+				// is not running.
+				if (_helpertimer [4] <= 0) {		//コインマレットが入ってきたらコインつーちゃ出ない
 					// A 1 in 5 chance of a column of 1 to 4 coins.
 					if (UnityEngine.Random.Range (0, 5) == 0) {		//連続チャンスは200
 						cnt = UnityEngine.Random.Range(1,5);
@@ -427,8 +427,9 @@ public class itemmanager : MonoBehaviour {
 	static public void setHelper(itemtype helperno,float time = -1){
 		// Helper number is its offset from h_00; it indexes the timer arrays and the flag bit.
 		int n = (int)helperno - (int)itemtype.h_00;
-		// Bookkeeping counters are raised only when the helper was idle, not on refresh.
-		if (_helpertimer[n] == 0) {
+		// Bookkeeping counters are raised only when the helper was idle, not on refresh; a timed
+		// helper ends a little below zero.
+		if (_helpertimer[n] <= 0) {
 			switch (helperno) {
 			case itemtype.h_00:
 				scenemanager.writerecord().m_bookkeeping.addValue(12,1);
@@ -479,8 +480,8 @@ public class itemmanager : MonoBehaviour {
 
 	static public void cancelHelper(){
 		for (int i = 0; i < helper_max; i++) {
-			// A tiny nonzero value lets the next Update end each helper through the normal path.
-			_helpertimer [i] = 0.000001f;
+			// A zero timer lets the next Update end each active helper through the normal path.
+			_helpertimer [i] = 0;
 			ui.helperGauge (itemtype.h_00 + i, false);
 		}
 	}

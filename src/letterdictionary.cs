@@ -5,6 +5,7 @@ using System.Collections.Generic;
 //-------------------------------------------------------------
 // 説明：手紙の文字パターン
 //-------------------------------------------------------------
+[System.Serializable]
 public class letterdata
 {
 	/// <summary>

@@ -78,12 +78,15 @@ public class letterstatus
 			for (int i = 0; i < status.Length; i++) {
 				// 先頭から順に配置を調べる
 				if (status [i] == 0) {
-					status [i] = 1;
 					no = i;
 				}
 				if (i == sno) {
 					break;
 				}
+			}
+			// Only the last free slot up to the given index is given.
+			if (no >= 0) {
+				status [no] = 1;
 			}
 		}
 		return no;

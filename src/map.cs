@@ -143,12 +143,13 @@ public class map : MonoBehaviour {
         Random.seed = gamemanager.m_randomseed + _topblock;
 
         // The new block joins below slot 0, so its joint comes from the front field of the current
-        // bottom block, not from _nextjoint.
+        // bottom block. The next forward block then joins the end of the new top block.
         _nextjoint = getBackJoint();
         
         int listcnt = m_blockdic.getReverseBlockIndexList(_nextjoint).Count;
         int listno  = (listcnt > 1 ?Random.Range(0, listcnt) : 0);
         int block_no = (int)m_blockdic.getReverseBlockIndexList(_nextjoint)[listno];
+        _nextjoint = m_blockdic.data[m_blockcontainer[MAPBLOCKNUM - 1].blockid].end;
         mapblockelement newblock = m_blockdic.data[block_no];
         GameObject newobj = Instantiate(newblock.getPrefab()) as GameObject;
         newobj.name = string.Format("i{0:D2}_{1:S}_i{2:D2}", block_no, newblock.name, m_currentBlock);
@@ -163,6 +164,7 @@ public class map : MonoBehaviour {
         // 複製ブロック情報をコンテナに格納
         container.blockobj = newobj;
         container.blockid = block_no;
+        container.blockpos = (int)(newobj.transform.position.y / 15);
         // Creating downward moves the top index back by one, so the next forward block is seeded
         // and positioned as before.
         _topblock--;
@@ -369,9 +371,10 @@ public class map : MonoBehaviour {
                     arg.y = _nextBarricadeHeight;
                     decoobj.AddComponent<decoration>();
                     decoobj.SendMessage(deco.type, arg);
-                    setNextBarricadeHeight(15.0f, 25.0f);
                     
                 }
+                // A draw that places nothing moves the height on as well.
+                setNextBarricadeHeight(15.0f, 25.0f);
             }
             // なし
             else

@@ -129,29 +129,26 @@ public class mapblocklist{
 
 		safeblockcount = 8;
 
-		// Backward so removing negative-index entries leaves lower indices valid; stored indices
-		// refer to the list after removal.
+		// Negative-index entries are removed before any index is stored, so stored indices refer
+		// to the list after removal.
+		data.RemoveAll (m => m.index < 0);
 		for (int i = data.Count - 1; i >= 0; i--) {
-			if (data [i].index < 0) {
-				data.Remove (data [i]);
+			if (!level2list.ContainsKey (data [i].front)) {
+				ArrayList list = new ArrayList ();
+				list.Add (i);
+				level2list.Add (data [i].front, list);
 			} else {
-				if (!level2list.ContainsKey (data [i].front)) {
+				level2list [data [i].front].Add (i);
+			}
+
+			int key = data [i].end;
+			if (key > 2) {
+				if (!reverselist.ContainsKey (key)) {
 					ArrayList list = new ArrayList ();
 					list.Add (i);
-					level2list.Add (data [i].front, list);
+					reverselist.Add (key, list);
 				} else {
-					level2list [data [i].front].Add (i);
-				}
-
-				int key = data [i].end;
-				if (key > 2) {
-					if (!reverselist.ContainsKey (key)) {
-						ArrayList list = new ArrayList ();
-						list.Add (i);
-						reverselist.Add (key, list);
-					} else {
-						reverselist [key].Add (i);
-					}
+					reverselist [key].Add (i);
 				}
 			}
 		}

@@ -356,8 +356,8 @@ public class playerroot : MonoBehaviour
 			{
 				playercamera.setCameraAction(cameraaction.sliding);
 				soundmanager.sePlay(16);
-				// The shorter capsule is used during the slide. onSlidingEnd restores it only when
-				// the player is not dead.
+				// The shorter capsule is used during the slide. onSlidingEnd restores it when the
+				// player is not dead, and setContinue after a death.
 				_PlayerCllider.height = PLAYER_COLLISION_H_SLIDING;
 			}
 	}
@@ -1112,6 +1112,7 @@ public class playerroot : MonoBehaviour
         setStateForce(playerstate.moveup);
         _bEnableUp = true;
         _PlayerCllider.enabled = true;
+        _PlayerCllider.height = PLAYER_COLLISION_H;
 
         foreach (Transform trs in _enemyeffectroot)
         {

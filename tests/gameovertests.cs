@@ -9,15 +9,20 @@ public class gameovertests : gametest
 	static savedata save { get { return scenemanager.readrecord(); } }
 
 	/// <summary>
-	/// Runs into a branch and waits for the continue window.
+	/// Runs into a branch, sliding if asked, and waits for the continue window.
 	/// </summary>
-	static void die(int stones, int gameovers = 0)
+	static void die(int stones, int gameovers = 0, bool sliding = false)
 	{
 		run(3000, d => {
 			d.m_stockitem.setValue(stockitemid.maseki, stones);
 			d.m_gamesetting.gameovercount = gameovers;
 		});
 		host.frames(30);
+		if(sliding) {
+			GameObject.Find("game").SendMessage("onFlickDown");
+			host.frames(2);
+			Assert.Equal(playerstate.sliding, gamemanager.m_playerroot.getState());
+		}
 		GameObject branch = host.make("branch");
 		branch.tag = "map";
 		GameObject.Find("playercollision").SendMessage("OnTriggerEnter", branch.AddComponent<Collider>());
@@ -51,6 +56,16 @@ public class gameovertests : gametest
 		revived();
 		Assert.Equal(1, save.m_stockitem.getValue(stockitemid.maseki));
 		Assert.Equal(1, save.m_bookkeeping.getValue((int)bookkeepingid.totalmaseki));
+	}
+
+	[Fact]
+	public void a_revival_after_a_death_while_sliding_stands_at_full_height_again()
+	{
+		die(1, 0, true);
+		choice("consume").onClick.Invoke();
+
+		revived();
+		Assert.Equal(2.0f, GameObject.Find("playercollision").GetComponent<CapsuleCollider>().height);
 	}
 
 	[Fact]

@@ -114,4 +114,38 @@ public class gametests : gametest
 		Assert.Equal(0, GameObject.Find("number0/num10").GetComponent<RectTransform>().anchoredPosition.x);
 		Assert.Equal(20, numbers[0].GetComponent<RectTransform>().anchoredPosition.x);
 	}
+
+	[Fact]
+	public void cancelled_helpers_end_on_the_next_frame_and_a_helper_that_ran_out_counts_again()
+	{
+		run(3000);
+		itemmanager.setHelper(itemtype.h_00);
+		itemmanager.setHelper(itemtype.h_02, 0.1f);
+		host.frames(1);
+		itemmanager.cancelHelper();
+		host.frames(2);
+		Assert.False(gamemanager.checkConditionFlag(conditionflag.usehelper0));
+		Assert.False(gamemanager.checkConditionFlag(conditionflag.usehelper2));
+
+		itemmanager.setHelper(itemtype.h_03, 0.1f);
+		Assert.True(host.until(() => !gamemanager.checkConditionFlag(conditionflag.usehelper3), 600));
+		itemmanager.setHelper(itemtype.h_03, 0.1f);
+		Assert.Equal(2, scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.totalwing));
+	}
+
+	[Fact]
+	public void after_the_map_goes_down_a_block_and_up_again_every_block_joins_the_one_below()
+	{
+		run(3000);
+		for(int i = 0; i < 4; i++) {
+			int block = map.m_currentBlock;
+			map.setBlock(block - 1);
+			map.setBlock(block);
+		}
+
+		for(int i = 0; i + 1 < map.m_blockcontainer.Length; i++) {
+			int below = map.m_blockdic.data[map.m_blockcontainer[i].blockid].end;
+			Assert.Equal(below, map.m_blockdic.data[map.m_blockcontainer[i + 1].blockid].front);
+		}
+	}
 }

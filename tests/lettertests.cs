@@ -58,16 +58,17 @@ public class lettertests : gametest
 	}
 
 	[Fact]
-	public void a_letter_of_a_later_stage_brings_every_earlier_one_not_yet_held()
+	public void a_letter_of_a_later_stage_is_given_alone_or_else_the_last_free_one_before_it()
 	{
 		letterstatus letters = new letterstatus();
 		letters.set(1, letterstatusid.readyet);
 
 		Assert.Equal(3, letters.add(3));
-		Assert.Equal(letterstatusid.receive, letters.get(0));
-		Assert.Equal(letterstatusid.readyet, letters.get(1));
-		Assert.Equal(4, letters.getOwnnum());
+		Assert.Equal(letterstatusid.notown, letters.get(0));
+		Assert.Equal(2, letters.getOwnnum());
 		Assert.True(letters.checkNewLetter());
-		Assert.Equal(4, letters.add());
+		Assert.Equal(2, letters.add(3));
+		Assert.Equal(0, letters.add());
+		Assert.Equal(-1, letters.add(1));
 	}
 }

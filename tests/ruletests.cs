@@ -18,6 +18,7 @@ public class ruletests : gametest
 		Assert.Equal(1, stages.getFloor(201));
 		Assert.Equal(6, stages.getFloor(1400));
 		Assert.Equal(7, stages.getFloor(1401));
+		Assert.Equal(stages.checkFloor(7, 1900), stages.getFloor(1900));
 		Assert.Equal(5 * stagedistance.FLOORNUM, stages.getFloor(gamemanager.MAXGROWTH));
 	}
 
@@ -47,6 +48,23 @@ public class ruletests : gametest
 		Assert.Equal(1, levels.check(0, 1000));
 		Assert.Equal(2, levels.check(0, 5999));
 		Assert.Equal(148, levels.check(148, long.MaxValue));
+		Assert.Equal(levels.getMaxLevel() - 1, levels.check(0, long.MaxValue));
+	}
+
+	[Fact]
+	public void blocks_listed_with_a_negative_index_are_dropped_and_the_lists_point_at_the_rest()
+	{
+		mapblocklist list = new mapblocklist();
+		list.decorate = new List<mapdecorate>();
+		list.data = new List<mapblockelement> {
+			new mapblockelement { index = 0, front = 1, end = 3, route = 1 },
+			new mapblockelement { index = -1, front = 1, end = 1 },
+			new mapblockelement { index = 2, front = 2, end = 3, route = 1 },
+		};
+		list.init(1);
+
+		Assert.Equal(2, list.data.Count);
+		Assert.Equal(new ArrayList { 1, 0 }, list.getReverseBlockIndexList(3));
 	}
 
 	[Fact]
