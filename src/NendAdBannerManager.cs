@@ -9,7 +9,6 @@ using NendUnityPlugin.Common;
 /// </summary>
 public class NendAdBannerManager : MonoBehaviour
 {
-	GameObject nendAdBanner;
 	private string apiKey;
 	private string spotID;
 	private bool isShow;
@@ -29,7 +28,6 @@ public class NendAdBannerManager : MonoBehaviour
 
 	void Start ()
 	{	
-		nendAdBanner = gameObject;
 	}
 
 	public void Init ()
