@@ -23,7 +23,7 @@ float _nextdist;
 		_nextdist = 20 + UnityEngine.Random.Range(0,8);
 		gamemanager.createLevelTable(levelelements.enemy, ref _enemytable);
 
-		scenemanager.unsetInitFlag(3);
+		scenemanager.unsetInitFlag((int)gameinit.enemy);
 	}
 
 	int[] appearrange;

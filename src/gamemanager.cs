@@ -202,7 +202,7 @@ public class gamemanager : MonoBehaviour
         switch (m_gameseq)
         {
             case gameseq.init:
-                if (scenemanager.readrecord() != null && scenemanager.checkInitFlags(1 << 6))
+                if (scenemanager.readrecord() != null && scenemanager.checkInitFlags(1 << (int)gameinit.scene))
                 {
                     //最初だけここに入り、飛距離などを確定、その後は常に飛んだ距離を確定する
                     if (m_pastDist < 0)
@@ -293,7 +293,7 @@ public class gamemanager : MonoBehaviour
 
                     setStageEnvironment(-1);
                     // Clears init bit 6, so this setup branch runs only once for each init.
-                    scenemanager.unsetInitFlag(6);
+                    scenemanager.unsetInitFlag((int)gameinit.scene);
                 }
                 if (scenemanager.isInitComplete() && scenemanager.isChangeSceneComplete())
                 {

@@ -127,7 +127,7 @@ public class playerroot : MonoBehaviour
             switch (gamemanager.m_gameseq)
             {
                 case gameseq.init:
-                    if (scenemanager.checkInitFlags(32))
+                    if (scenemanager.checkInitFlags(1 << (int)gameinit.player))
                     {
                         if (_chartrans == null)
                         {
@@ -139,7 +139,7 @@ public class playerroot : MonoBehaviour
                                 _effectHookTrs = _chartrans.GetChild(0).GetChild(0).GetChild(2);
                                 // The init flag is cleared only after the character exists, so
                                 // creation is retried on each init frame until it succeeds.
-                                scenemanager.unsetInitFlag(5);
+                                scenemanager.unsetInitFlag((int)gameinit.player);
                             }
                         }
                         

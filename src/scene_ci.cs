@@ -19,15 +19,15 @@ public class scene_ci : MonoBehaviour {
 		// polls the init state.
 		scenemanager.sceneSet(sceneid.ci, true);
 		scenemanager.SetFadeSpeed(1.0f);
-		scenemanager.setInitFlag(1);
+		scenemanager.setInitFlag((int)ciinit.max);
 		_seq = seq.init;
 	}
 
 	void Update () {
 		switch(_seq) {
 		case seq.init:
-			if(scenemanager.readrecord() != null && scenemanager.checkInitFlags(1)) {
-				scenemanager.unsetInitFlag(0);
+			if(scenemanager.readrecord() != null && scenemanager.checkInitFlags(1 << (int)ciinit.scene)) {
+				scenemanager.unsetInitFlag((int)ciinit.scene);
 			}
 			if(scenemanager.isInitComplete()) {
 				// Stepping with ++ relies on enum order, so init moves to fadewait and fadewait

@@ -57,7 +57,7 @@ public class scene_goal : MonoBehaviour
 		scenemanager.setExecFunc(scenemanager.funcid.term,term );
 		_seq = seq.init;
 		// The init step waits for this flag and a loaded record.
-		scenemanager.setInitFlag(1);
+		scenemanager.setInitFlag((int)goalinit.max);
 		soundmanager.bgmPlay(bgmid.bgm02);
 	}
 
@@ -67,7 +67,7 @@ public class scene_goal : MonoBehaviour
 		switch(_seq)
 		{
 		case seq.init:
-			if( scenemanager.checkInitFlags(1) && scenemanager.readrecord() != null)
+			if( scenemanager.checkInitFlags(1 << (int)goalinit.scene) && scenemanager.readrecord() != null)
 			{
 				GameObject.Find("01_Top_Main").GetComponent<ParticleSystem>().Play();
 				GameObject.Find("04_Top_Kir").GetComponent<ParticleSystem>().Play();
@@ -132,7 +132,7 @@ public class scene_goal : MonoBehaviour
 					// The receiver is the first child; its parent must hold the "message" object.
 					_char = obj.transform.Find( "bigkawazu").GetChild(0).gameObject;
 				}
-				scenemanager.unsetInitFlag(0);
+				scenemanager.unsetInitFlag((int)goalinit.scene);
 			}
             if (scenemanager.isInitComplete())
             {

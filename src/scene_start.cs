@@ -23,7 +23,7 @@ public class scene_start : MonoBehaviour
 		//
 		// フラグの設定
 		//
-		scenemanager.setInitFlag (1);
+		scenemanager.setInitFlag ((int)startinit.max);
 	}
 
 	/// <summary>
@@ -34,11 +34,11 @@ public class scene_start : MonoBehaviour
 		//
 		// フェードが終了して、ロード終わってたら
 		//
-		if (!scenemanager.isFading () && _serverresult && scenemanager.checkInitFlags (1) && scenemanager.readrecord () != null) {
+		if (!scenemanager.isFading () && _serverresult && scenemanager.checkInitFlags (1 << (int)startinit.scene) && scenemanager.readrecord () != null) {
 			//
 			// サーバーログインOK
 			//
-			scenemanager.unsetInitFlag (0);
+			scenemanager.unsetInitFlag ((int)startinit.scene);
 
 			scenemanager.changeScene (sceneid.ci, 0.5f);
 		}

@@ -103,7 +103,7 @@ public class scene_taro : MonoBehaviour
 		//
 		// フラグの設定
 		//
-		scenemanager.setInitFlag (1);
+		scenemanager.setInitFlag ((int)taroinit.max);
 
 		//
 		// 実行関数の設定
@@ -178,7 +178,7 @@ public class scene_taro : MonoBehaviour
 					//
 					// フラグを落として次へ
 					//
-					scenemanager.unsetInitFlag (0);
+					scenemanager.unsetInitFlag ((int)taroinit.scene);
 				}
 			}
 			//シーン全体初期化完了チェック

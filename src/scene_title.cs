@@ -69,7 +69,7 @@ public class scene_title : MonoBehaviour
 				if(scenemanager.checkInitFlags(1<<(int)titleinit.scene)) {
 					if(scenemanager.readrecord() != null) {
 						selectModelAnim(scenemanager.readrecord().m_gamesetting.characterid);
-						scenemanager.unsetInitFlag(0);
+						scenemanager.unsetInitFlag((int)titleinit.scene);
 					}
 
 					// Kanikama is released once max floor reaches 34. This only ever sets the

@@ -32,7 +32,7 @@ public class tombo : MonoBehaviour
             check();
             setImage();
             // Init flag 1 is cleared only after the sprite is shown.
-            scenemanager.unsetInitFlag(1);
+            scenemanager.unsetInitFlag((int)bookkeepinginit.tombo);
         }
 	}
 

@@ -89,7 +89,7 @@ public class ui : MonoBehaviour
         }
 
         // Called last so flag 2 changes only after every field above is set.
-        scenemanager.unsetInitFlag(2);
+        scenemanager.unsetInitFlag((int)gameinit.ui);
     }
 
     // Update is called once per frame
