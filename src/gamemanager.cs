@@ -215,13 +215,13 @@ public class gamemanager : MonoBehaviour
 
                     checkDifficluty(m_pastDist);
                     _curFloor = scenemanager.m_gametable.m_stagedist.getFloor(m_pastDist);
-                    _maxFloor = (int)scenemanager.readrecord().m_bookkeeping.getValue(1);
+                    _maxFloor = (int)scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.maxfloor);
                     _stage = scenemanager.m_gametable.m_stagedist.getStage(_curFloor);
                     _isAllClear = scenemanager.readrecord().m_gamesetting.flag.check(settingflag.flagval.allclear);
 
                     double _additionalDist = 0.0;
 
-                    _totalDist = scenemanager.readrecord().m_bookkeeping.getValue(2);
+                    _totalDist = scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.growth);
 
                     // A positive m_pastDist means a continued or retried run, which starts from
                     // where the last one stopped and gets no additional stretch.
@@ -241,7 +241,7 @@ public class gamemanager : MonoBehaviour
                     else
                     {
                         //フロアクリアや通常ランを用意する
-                        int _gainedfloor = (int)scenemanager.readrecord().m_bookkeeping.getValue(1);
+                        int _gainedfloor = (int)scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.maxfloor);
                         _outrangeDist = scenemanager.m_gametable.m_stagedist.getFloorDistance(_gainedfloor);
 
                         // Converts the stored distance still to be earned into world units through
@@ -723,14 +723,14 @@ public class gamemanager : MonoBehaviour
     {
         for (int i = 0; i < 3; i++)
         {
-            stockitemid sitem = (stockitemid)(i + 4);
+            stockitemid sitem = stockitemid.coin + i;
             uiparameterid pit = (uiparameterid)i;
             uiparameter upm = ui.getParameter(pit);
             int count = (int)upm.get();
             scenemanager.writerecord().m_stockitem.addValue(sitem, count);
             upm.set(0);
             m_itemtotalcount[i] += count;
-            scenemanager.writerecord().m_bookkeeping.addValue(8 + i, count);
+            scenemanager.writerecord().m_bookkeeping.addValue((int)bookkeepingid.totalcoin + i, count);
         }
     }
 
@@ -896,7 +896,7 @@ public class gamemanager : MonoBehaviour
         if (envid < 0)
         {
             int[] _streetenvlist = new int[] { 1, 2, 3, 0 };
-            int fitFloor = (int)scenemanager.readrecord().m_bookkeeping.getValue(1);
+            int fitFloor = (int)scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.maxfloor);
             if (fitFloor > 770)
             {
                 //最終ステージ
@@ -1002,7 +1002,7 @@ public class gamemanager : MonoBehaviour
         long exp = getExp();
         int _prevlevel = scenemanager.readrecord().m_gamesetting.level;
         scenemanager.writerecord().m_gamesetting.exp += exp;
-        scenemanager.writerecord().m_bookkeeping.addValue(3, exp);
+        scenemanager.writerecord().m_bookkeeping.addValue((int)bookkeepingid.totaldistance, exp);
         int _level = scenemanager.m_gametable.m_level.check(_prevlevel, scenemanager.writerecord().m_gamesetting.exp);
 
         if (_prevlevel < _level)
@@ -1058,22 +1058,22 @@ public class gamemanager : MonoBehaviour
     public static void commitResult()
     {
         long distance = (long)m_pastDist;
-        if (scenemanager.readrecord().m_bookkeeping.getValue(0) < distance)
+        if (scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.maxdistance) < distance)
         {
-            scenemanager.writerecord().m_bookkeeping.setValue(0, distance);
+            scenemanager.writerecord().m_bookkeeping.setValue((int)bookkeepingid.maxdistance, distance);
         }
 
-        if (scenemanager.readrecord().m_bookkeeping.getValue(5) < m_itemtotalcount[0])
+        if (scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.coin) < m_itemtotalcount[0])
         {
-            scenemanager.writerecord().m_bookkeeping.setValue(5, m_itemtotalcount[0]);
+            scenemanager.writerecord().m_bookkeeping.setValue((int)bookkeepingid.coin, m_itemtotalcount[0]);
         }
-        if (scenemanager.readrecord().m_bookkeeping.getValue(6) < m_itemtotalcount[1])
+        if (scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.mana) < m_itemtotalcount[1])
         {
-            scenemanager.writerecord().m_bookkeeping.setValue(6, m_itemtotalcount[1]);
+            scenemanager.writerecord().m_bookkeeping.setValue((int)bookkeepingid.mana, m_itemtotalcount[1]);
         }
-        if (scenemanager.readrecord().m_bookkeeping.getValue(7) < m_itemtotalcount[2])
+        if (scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.egg) < m_itemtotalcount[2])
         {
-            scenemanager.writerecord().m_bookkeeping.setValue(7, m_itemtotalcount[2]);
+            scenemanager.writerecord().m_bookkeeping.setValue((int)bookkeepingid.egg, m_itemtotalcount[2]);
         }
 
         //最大記録となるフロア到達とステージクリア（かわずの表示）
@@ -1086,13 +1086,13 @@ public class gamemanager : MonoBehaviour
             {
                 _curFloor = maxfloorno;
             }
-            scenemanager.writerecord().m_bookkeeping.setValue(1, _curFloor);
+            scenemanager.writerecord().m_bookkeeping.setValue((int)bookkeepingid.maxfloor, _curFloor);
         }
 
         long _onedist = getOnetimeDistance();
-        if (_onedist > scenemanager.readrecord().m_bookkeeping.getValue(4))
+        if (_onedist > scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.onetimedistance))
         {
-            scenemanager.writerecord().m_bookkeeping.setValue(4, _onedist);
+            scenemanager.writerecord().m_bookkeeping.setValue((int)bookkeepingid.onetimedistance, _onedist);
         }
     }
 

@@ -60,7 +60,7 @@ public class gameresult : MonoBehaviour {
 				break;
 			case "hiscore":
 				Text hi = t.GetComponent<Text> ();
-				hi.text = scenemanager.readrecord ().m_bookkeeping.getValue (0).ToString ();
+				hi.text = scenemanager.readrecord ().m_bookkeeping.getValue ((int)bookkeepingid.maxdistance).ToString ();
 				break;
 			case "coin":
 				t.GetComponent<Text> ().text = "×" + gamemanager.m_itemtotalcount [0].ToString ();

@@ -432,13 +432,13 @@ public class itemmanager : MonoBehaviour {
 		if (_helpertimer[n] <= 0) {
 			switch (helperno) {
 			case itemtype.h_00:
-				scenemanager.writerecord().m_bookkeeping.addValue(12,1);
+				scenemanager.writerecord().m_bookkeeping.addValue((int)bookkeepingid.totalbarrier,1);
 				break;
 			case itemtype.h_01:
-				scenemanager.writerecord().m_bookkeeping.addValue(13,1);
+				scenemanager.writerecord().m_bookkeeping.addValue((int)bookkeepingid.totalhbarrier,1);
 				break;
 			case itemtype.h_03:
-				scenemanager.writerecord().m_bookkeeping.addValue(14,1);
+				scenemanager.writerecord().m_bookkeeping.addValue((int)bookkeepingid.totalwing,1);
 				break;
 			}
 		}

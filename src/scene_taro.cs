@@ -314,7 +314,7 @@ public class scene_taro : MonoBehaviour
 		updateMana ();
 
 		//成長距離を加算
-		long a = scenemanager.readrecord ().m_bookkeeping.getValue (2);
+		long a = scenemanager.readrecord ().m_bookkeeping.getValue ((int)bookkeepingid.growth);
 		// Added distance is mana times the level's adddist. For example, 100 mana at adddist 2
 		// gives 200, or 300 with the all-clear bonus.
 		double b = mananum * scenemanager.m_gametable.m_level.data[scenemanager.readrecord().m_gamesetting.level].adddist;	//レベル毎の報酬で計算するように
@@ -343,8 +343,8 @@ public class scene_taro : MonoBehaviour
 		{
 			c = 9874403810L;
 		}
-		// Bookkeeping slot 2 holds the accumulated distance read as a above.
-		scenemanager.writerecord ().m_bookkeeping.setValue (2, c);
+		// The growth slot holds the accumulated distance read as a above.
+		scenemanager.writerecord ().m_bookkeeping.setValue ((int)bookkeepingid.growth, c);
 
 		// From here, isEnableGrowth is false for the rest of the visit, and term skips the game
 		// reset.
