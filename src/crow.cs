@@ -53,7 +53,7 @@ public class crow : enemybase {
 		  case seq.slowmove:
 			float newpos = transform.position.y - playerroot.getPosY();
 			if(newpos < waitpos) {
-				soundmanager.sePlay( 19 , soundchannelid.oneshot );
+				soundmanager.sePlay( (int)gameseid.crow , soundchannelid.oneshot );
 				_wait = 1.0f;
 			    // Rises past the player at 20 units/s during a one-second wait, then angles toward
 			    // the center.
@@ -65,7 +65,7 @@ public class crow : enemybase {
 			_wait-= Time.deltaTime;
 			if(_wait <= 0.0f) {
 				if(waitpos > MOVEDIST) {
-					soundmanager.sePlay( 19 , soundchannelid.oneshot );
+					soundmanager.sePlay( (int)gameseid.crow , soundchannelid.oneshot );
 				}
 			    movevec = new Vector3((linepos == 0 ? 4.0f : -4.0f),18.0f,0f);
 				_seq = seq.forward;

@@ -975,16 +975,16 @@ public class gamemanager : MonoBehaviour
         switch (id)
         {
             case gamevoiceid.dead:
-                _voiceid = UnityEngine.Random.Range(0, 3) + 1;
+                _voiceid = UnityEngine.Random.Range(0, 3) + (int)voiceid.s_dead1;
                 break;
             case gamevoiceid.fever:
-                _voiceid = 4;
+                _voiceid = (int)voiceid.s_fever;
                 break;
             case gamevoiceid.goal:
-                _voiceid = 5;
+                _voiceid = (int)voiceid.s_goal;
                 break;
             case gamevoiceid.levelup:
-                _voiceid = 6;
+                _voiceid = (int)voiceid.s_levelup;
                 break;
         }
 

@@ -64,7 +64,7 @@ public class meteo : enemybase {
 			}
 			if(!seplay && dist < 30.0f) {
 				seplay = true;
-				soundmanager.sePlay(22 ,soundchannelid.oneshot);
+				soundmanager.sePlay((int)gameseid.meteor ,soundchannelid.oneshot);
 			}
 			
 		} else {

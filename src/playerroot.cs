@@ -211,7 +211,7 @@ public class playerroot : MonoBehaviour
                 "speed", (ROTRANGE * 5.0f),
                 "oncomplete", method));
 				
-		soundmanager.sePlay(10);
+		soundmanager.sePlay((int)gameseid.landing);
 	}
 
 	
@@ -274,7 +274,7 @@ public class playerroot : MonoBehaviour
 				itemmanager.barrierDamage();
 
 				hitFlag(playerhit.slip,hitoperation.clear);
-			    soundmanager.sePlay(2);
+			    soundmanager.sePlay((int)gameseid.barrierdamage);
 				bcontinue = true;
 			
 			}
@@ -284,7 +284,7 @@ public class playerroot : MonoBehaviour
 				itemmanager.barrierDamage();
 
 				hitFlag(playerhit.slip,hitoperation.clear);
-			    soundmanager.sePlay(2);
+			    soundmanager.sePlay((int)gameseid.barrierdamage);
 				bcontinue = true;
 				
 			}
@@ -323,7 +323,7 @@ public class playerroot : MonoBehaviour
 		if(_lastchange == playerstate.max && setState(playerstate.jump))
 		{
 			playercamera.setCameraAction(cameraaction.jump);
-            soundmanager.sePlay(9);
+            soundmanager.sePlay((int)gameseid.jump);
 		}
 	
 	}
@@ -336,7 +336,7 @@ public class playerroot : MonoBehaviour
             {
                 playercamera.setCameraAction(cameraaction.accel);
             }
-            soundmanager.sePlay(10);
+            soundmanager.sePlay((int)gameseid.landing);
             setState(playerstate.moveup);
         }
 	}
@@ -355,7 +355,7 @@ public class playerroot : MonoBehaviour
 		if(_lastchange == playerstate.max && setState(playerstate.sliding))
 			{
 				playercamera.setCameraAction(cameraaction.sliding);
-				soundmanager.sePlay(16);
+				soundmanager.sePlay((int)gameseid.sliding);
 				// The shorter capsule is used during the slide. onSlidingEnd restores it when the
 				// player is not dead, and setContinue after a death.
 				_PlayerCllider.height = PLAYER_COLLISION_H_SLIDING;
@@ -663,14 +663,14 @@ public class playerroot : MonoBehaviour
                         gamemanager.setConditionFlag(conditionflag.slipcancel);
                         itemmanager.barrierDamage();
                         hitFlag(playerhit.slip, hitoperation.clear);
-                        soundmanager.sePlay(2);
+                        soundmanager.sePlay((int)gameseid.barrierdamage);
                     }
                     else if (itemmanager.autoBarrier())
                     {
                         gamemanager.setConditionFlag(conditionflag.slipcancel);
                         itemmanager.barrierDamage();
                         hitFlag(playerhit.slip, hitoperation.clear);
-                        soundmanager.sePlay(2);
+                        soundmanager.sePlay((int)gameseid.barrierdamage);
                     }
                     else
                     {

@@ -336,7 +336,7 @@ public class scene_taro : MonoBehaviour
 		}
 
 
-		soundmanager.sePlay(1, soundchannelid.oneshot);
+		soundmanager.sePlay((int)taroseid.treegrow, soundchannelid.oneshot);
 
 		//上限値を制御
 		if (c > 9874403810L)

@@ -42,7 +42,7 @@ public class thundercloud : enemybase {
 	public void playSe() {
 		// Silent while either of the two condition flags given here is set.
 		if(enableSe && gamemanager.checkConditionFlag(conditionflag.akeruyukumo|conditionflag.akeruki)==false ) {
-			soundmanager.sePlay( 20 , soundchannelid.oneshot );
+			soundmanager.sePlay( (int)gameseid.thunder , soundchannelid.oneshot );
 		}
 	}
 }

@@ -52,7 +52,7 @@ public class ufo : enemybase {
 			
 			if(!seplay && dist < 30.0f) {
 				seplay = true;
-				soundmanager.sePlay( 21 ,soundchannelid.oneshot );
+				soundmanager.sePlay( (int)gameseid.ufo ,soundchannelid.oneshot );
 			}
 			// Deactivated rather than destroyed, which also stops BaseUpdate's off-screen cleanup.
 			if(dist < -8) {
