@@ -393,7 +393,7 @@ public static class host
 		make("charselect");
 		image("titlebg");
 		GameObject models = make("3d");
-		foreach(string name in new[] { "kawazusan", "taro" }) {
+		foreach(string name in new[] { "sailor", "kanikama" }) {
 			GameObject model = make(name, models);
 			model.AddComponent<Animator>();
 			model.AddComponent<playercharacter>();

@@ -269,9 +269,9 @@ public class scene_title : MonoBehaviour
 	public void selectModelAnim(int no)
 	{
 		var chara = _charmodel.GetChild(0).gameObject;
-		// The selected model climbs and the other waits. Child 0 is kawazusan, child 1 is taro.
-		chara.SendMessage("playAnim2", no == (int)characterid.kawazusan ? playerstate.moveup : playerstate.wait);
+		// The selected model climbs and the other waits. Child 0 is sailor, child 1 is kanikama.
+		chara.SendMessage("playAnim2", no == (int)playerid.sailor ? playerstate.moveup : playerstate.wait);
 		chara = _charmodel.GetChild(1).gameObject;
-		chara.SendMessage("playAnim2", no == (int)characterid.taro ? playerstate.moveup : playerstate.wait);
+		chara.SendMessage("playAnim2", no == (int)playerid.kanikama ? playerstate.moveup : playerstate.wait);
 	}
 }
