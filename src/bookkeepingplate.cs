@@ -67,7 +67,7 @@ public class bookkeepingplate : MonoBehaviour {
 					if(scenemanager.readrecord().m_gamesetting.flag.check(settingflag.flagval.allclear)) {
 						// After all-clear the stored value is replaced, e.g. a stage max of 9
 						// shows 70.
-						val = (scenemanager.m_gametable.m_stagedist.getStageMax() + 1) * 7;
+						val = (scenemanager.m_gametable.m_stagedist.getStageMax() + 1) * stagedistance.FLOORNUM;
 					} else {
 						// Otherwise the stored value is shown plus one, e.g. 0 shows as 1.
 						val++;

@@ -304,7 +304,7 @@ public class gamemanager : MonoBehaviour
                     UnityEngine.Time.timeScale = 10.0f;
                     m_gameseq = gameseq.warmup;
 
-                    if (gamedemo.m_isShortdemo && scenemanager.readrecord().m_gamesetting.characterid == 0)
+                    if (gamedemo.m_isShortdemo && scenemanager.readrecord().m_gamesetting.characterid == (int)playerid.sailor)
                     {
                         GameObject _chara = playerroot.getCharacterTransform().gameObject;
                         _chara.SetActive(true);
@@ -327,7 +327,7 @@ public class gamemanager : MonoBehaviour
                     scenemanager.fadein(2.0f, false);
                     m_gameseq = gameseq.fadeinwait;
 
-                    if (gamedemo.m_isShortdemo && scenemanager.readrecord().m_gamesetting.characterid == 0)
+                    if (gamedemo.m_isShortdemo && scenemanager.readrecord().m_gamesetting.characterid == (int)playerid.sailor)
                     {
                         GameObject _chara = playerroot.getCharacterTransform().gameObject;
                         _chara.SendMessage("setExternalPower", new Vector3(0, -10, 10));
@@ -581,7 +581,7 @@ public class gamemanager : MonoBehaviour
                     UnityEngine.Object prefab = UnityEngine.Resources.Load("Prefabs/game/result/gameresult");
                     _dialog = (GameObject)UnityEngine.Object.Instantiate(prefab);
                     _dialog.transform.SetParent(m_canvas.transform);
-                    _dialog.transform.GetChild(1).SendMessage("init", 1);
+                    _dialog.transform.GetChild(1).SendMessage("init", (int)gameresult.mode.clear);
                     m_gameseq = gameseq.clearresultdisp;
                 }
                 break;
@@ -612,7 +612,7 @@ public class gamemanager : MonoBehaviour
                     UnityEngine.Object prefab = UnityEngine.Resources.Load("Prefabs/game/result/gameresult");
                     _dialog = (GameObject)UnityEngine.Object.Instantiate(prefab);
                     _dialog.transform.SetParent(m_canvas.transform);
-                    _dialog.transform.GetChild(1).SendMessage("init", 3);
+                    _dialog.transform.GetChild(1).SendMessage("init", (int)gameresult.mode.end);
                     m_gameseq = gameseq.resultwait;
                 }
                 break;
@@ -636,7 +636,7 @@ public class gamemanager : MonoBehaviour
                     UnityEngine.Object prefab = UnityEngine.Resources.Load("Prefabs/game/result/gameresult");
                     _dialog = (GameObject)UnityEngine.Object.Instantiate(prefab);
                     _dialog.transform.SetParent(m_canvas.transform);
-                    _dialog.transform.GetChild(1).SendMessage("init", 2);
+                    _dialog.transform.GetChild(1).SendMessage("init", (int)gameresult.mode.retry);
                     m_gameseq = gameseq.retrywait;
                 }
                 break;
@@ -989,7 +989,7 @@ public class gamemanager : MonoBehaviour
         }
 
         // The second character's voices come 6 after the first character's.
-        if (scenemanager.readrecord().m_gamesetting.characterid == 1) _voiceid += 6;
+        if (scenemanager.readrecord().m_gamesetting.characterid == (int)playerid.kanikama) _voiceid += 6;
         soundmanager.voicePlay((voiceid)_voiceid);
     }
 
@@ -1081,7 +1081,7 @@ public class gamemanager : MonoBehaviour
         {
             // Each stage has 7 floors. The saved best floor is capped at the last floor of the
             // last stage.
-            int maxfloorno = (scenemanager.m_gametable.m_stagedist.getStageMax() + 1) * 7 - 1;
+            int maxfloorno = (scenemanager.m_gametable.m_stagedist.getStageMax() + 1) * stagedistance.FLOORNUM - 1;
             if (_curFloor > maxfloorno)
             {
                 _curFloor = maxfloorno;

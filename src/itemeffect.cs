@@ -17,7 +17,7 @@ public class itemeffect : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Loads one prefab per itemeffetid value 0 to 2, named after the enum member.
-		int i = 3;
+		int i = (int)itemeffetid.max;
 		_mytrans = transform;
 		_prefab = new Object[i];
 		for (int j = 0; j < i; j++) {

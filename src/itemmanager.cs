@@ -318,7 +318,7 @@ public class itemmanager : MonoBehaviour {
 			cnt = (itype >= (int)itemtype.h_00) ? 1 : Random.Range (1, 4);
 
 			if (y == 0) {
-				if (itype > 2) {
+				if (itype > (int)itemtype.p_02) {
 					cnt = 6;
 					itypef = itype;
 					itype = (int)itemtype.p_00;
@@ -363,7 +363,7 @@ public class itemmanager : MonoBehaviour {
 			} else if (itemid == 0) {
 				// No coin streaks while fever is running; a timer at or below zero means fever
 				// is not running.
-				if (_helpertimer [4] <= 0) {		//コインマレットが入ってきたらコインつーちゃ出ない
+				if (_helpertimer [(int)itemtype.h_04 - (int)itemtype.h_00] <= 0) {		//コインマレットが入ってきたらコインつーちゃ出ない
 					// A 1 in 5 chance of a column of 1 to 4 coins.
 					if (UnityEngine.Random.Range (0, 5) == 0) {		//連続チャンスは200
 						cnt = UnityEngine.Random.Range(1,5);
@@ -379,7 +379,7 @@ public class itemmanager : MonoBehaviour {
 
 			//高頻度出現治療
 			if( UnityEngine.Random.Range(0,1000) < 350  ){
-				itemid = 7;
+				itemid = (int)itemtype.h_04;
 			}
 
 			// One time in three, a coin arc leads up to the helper and the helper is placed at its
@@ -392,7 +392,7 @@ public class itemmanager : MonoBehaviour {
 				Vector3 w = linev;
 				for( int i = 0 ; i < cnt ; i++ ){
 					w = linev + linev2 * _addratio [i];
-					put (0, w);
+					put ((int)itemtype.p_00, w);
 					linev.y ++;
 				}
 				linev = linev + linev2;

@@ -898,9 +898,9 @@ public class playerroot : MonoBehaviour
             
             if (_moveVector.y == 0.0f || hitFlag(playerhit.down, hitoperation.check))
             {
-                // Leaving fallstop waits until the camera action reads 0, so the climb does not
+                // Leaving fallstop waits until the camera action reads none, so the climb does not
                 // restart while the camera is still moving.
-                if ((int)(playercamera.getCameraAction()) == 0)
+                if (playercamera.getCameraAction() == cameraaction.none)
                 {
 
                     setState(playerstate.stop);
@@ -956,12 +956,12 @@ public class playerroot : MonoBehaviour
 			
         
             // stop helper
-            for(int i = 0;i < 5;i++)
+            for(int i = 0;i < itemmanager.helper_max;i++)
             {
                 // Condition flag bits 0 to 4 correspond to helper item types 3 to 7.
                 if(gamemanager.checkConditionFlag((conditionflag)(1 << i)) == true)
                 {
-                    itemmanager.stopHelper((itemtype)(3 + i));
+                    itemmanager.stopHelper(itemtype.h_00 + i);
                 }
             }
 			
@@ -1178,9 +1178,9 @@ public class playerroot : MonoBehaviour
 
     public static void helperEffect(itemtype helperno,bool sw)
 	{
-		// Helper item types start at 3, so subtracting 3 gives the child index under the helper
-		// effect root.
-		int helpno = (int)helperno - 3;
+		// Helper item types start at h_00, so the offset from it gives the child index under the
+		// helper effect root.
+		int helpno = helperno - itemtype.h_00;
 
         Transform cb = _body._helpereffectroot.GetChild(helpno);
         GameObject go = cb.gameObject;
@@ -1217,7 +1217,7 @@ public class playerroot : MonoBehaviour
     public static void helperEffectFadeout(itemtype helperno,float time)
     {
 		
-        int helpno = (int)helperno - 3;
+        int helpno = helperno - itemtype.h_00;
 		
         Transform cb = _body._helpereffectroot.GetChild(helpno);
 			

@@ -77,7 +77,7 @@ public class scene_goal : MonoBehaviour
                 bool firstclear = !scenemanager.readrecord().m_gamesetting.flag.check(settingflag.flagval.stageclear);              //ステージクリア
 				// All clear only when m_pastDist equals this exact value; any other distance, even
 				// a larger one, does not count.
-				_isAllClear = (gamemanager.m_pastDist == 9.87440381E+09);
+				_isAllClear = (gamemanager.m_pastDist == gamemanager.MAXGROWTH);
 				_setid = 0;
 				if(_isAllClear)
 				{

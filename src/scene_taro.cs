@@ -189,7 +189,7 @@ public class scene_taro : MonoBehaviour
 				// Warmup counts down this many Update frames before the fade-in starts.
 				_count = 10;
 
-				if (scenemanager.readrecord().m_gamesetting.characterid == 0) {
+				if (scenemanager.readrecord().m_gamesetting.characterid == (int)playerid.sailor) {
 					_char.SendMessage ("setCloth", true);
 					_char.SendMessage ("setExternalPower", new Vector3 (0.0f, -100.0f, 0.0f));
 				}
@@ -339,9 +339,9 @@ public class scene_taro : MonoBehaviour
 		soundmanager.sePlay((int)taroseid.treegrow, soundchannelid.oneshot);
 
 		//上限値を制御
-		if (c > 9874403810L)
+		if (c > gamemanager.MAXGROWTH)
 		{
-			c = 9874403810L;
+			c = gamemanager.MAXGROWTH;
 		}
 		// The growth slot holds the accumulated distance read as a above.
 		scenemanager.writerecord ().m_bookkeeping.setValue ((int)bookkeepingid.growth, c);

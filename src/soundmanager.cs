@@ -190,8 +190,8 @@ public class soundmanager : MonoBehaviour {
 
 			_bStandby = true;
             // A BGM requested before standby is held and played here with its loop flag; bgmid
-            // none, as 0, means nothing is held.
-            if ((int)_reserveBGM != 0)
+            // none means nothing is held.
+            if (_reserveBGM != bgmid.none)
             {
 				bgmPlay(_reserveBGM,_reserveLoop);
 				_reserveBGM = bgmid.none;

@@ -33,13 +33,13 @@ public class stockitem
 	public int getMaxValue(stockitemid sid){
 		switch(sid){
 		case stockitemid.coin:
-			return(99999999);
+			return((int)stockitemid.coinownmax);
 		case stockitemid.mana:
-			return(99999999);
+			return((int)stockitemid.manaownmax);
 		case stockitemid.egg:
-			return(999);
+			return((int)stockitemid.eggownmax);
 		default:
-			return(990);
+			return((int)stockitemid.helperownmax);
 		}
 	}
 

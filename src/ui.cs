@@ -82,7 +82,7 @@ public class ui : MonoBehaviour
 
         _helpericon = GameObject.Find("helpericon").transform;
         _helpergauge = GameObject.Find("helpergauge").transform;
-        // Only the first two icons get scripts; AutobarrierExec indexes them by helperno - 3.
+        // Only the first two icons get scripts; AutobarrierExec indexes them by helperno - h_00.
         _barriericonscript = new helpericon[2];
         for( int i=0;i<2;i++ ){
             _barriericonscript[i] = _helpericon.GetChild(i).GetComponent<helpericon>();
@@ -128,15 +128,15 @@ public class ui : MonoBehaviour
      */
     static public void helperGauge(itemtype helperno, bool sw )
     {
-        // Gauge children follow itemtype offset by 3: the type whose value is 3 maps to child 0.
-        var index = (int)helperno - 3;
+        // Gauge children follow itemtype offset by h_00: h_00 maps to child 0.
+        var index = helperno - itemtype.h_00;
         _helpergauge.GetChild(index).gameObject.SetActive(sw);
     }
 
     //表示中なら比率を設定する
     static public void helperGaugeRatio(itemtype helperno, float val)
     {
-        var index = (int)helperno - 3;
+        var index = helperno - itemtype.h_00;
         var gauge = _helpergauge.GetChild(index).gameObject;
         // The ratio is dropped while the gauge is hidden.
         if (gauge.activeSelf)
@@ -150,8 +150,8 @@ public class ui : MonoBehaviour
     static public bool AutobarrierExec(itemtype helperno)
     {
         bool sw = false;
-        // Only two scripts are stored, so helperno - 3 must be 0 or 1.
-        if (_barriericonscript[(int)helperno - 3].m_lastnum > 0)
+        // Only two scripts are stored, so helperno - h_00 must be 0 or 1.
+        if (_barriericonscript[helperno - itemtype.h_00].m_lastnum > 0)
         {
             // onIconClick does the spending and hides the icon when empty.
             _helpericon.GetChild(getHelperIconIndex(helperno)).SendMessage("onIconClick");

@@ -69,7 +69,7 @@ public class uinumber : MonoBehaviour
     public static void setImage(Sprite[] spritelist )
     {
         int patternmax = 10;
-        _pattern = new Sprite[1][];
+        _pattern = new Sprite[(int)pattype.max][];
         for (int j = 0; j < (int)pattype.max; j++)
         {
             _pattern[j] = new Sprite[patternmax];
