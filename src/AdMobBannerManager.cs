@@ -18,7 +18,6 @@ using GoogleMobileAds.Api;
      /// </summary>
      void init() { 
         string idd = "ca-app-pub-0000000000000000/BANNER_AD_UNIT_ID";
-        AdSize adSize = new AdSize(320, 50); 
         bannerView = new BannerView(idd, AdSize.Banner, AdPosition.Bottom);
         request = new AdRequest.Builder()
                 .Build();

@@ -45,11 +45,9 @@ public class AdMobInterManager : MonoBehaviour
         //离开app的回调
         interstitial.AdLeftApplication += HandleAdLeftApplication;
 
-        System.DateTime time2 = new System.DateTime(1995, 1, 1);
-
             AdRequest request = new AdRequest.Builder()
            .SetGender(Gender.Male)
-           .SetBirthday(time2)
+           .SetBirthday(new System.DateTime(1995, 1, 1))
            .Build();
         
         

@@ -17,8 +17,7 @@ public class AdsControll : MonoBehaviour
 			if (_interEvent != AdsEvent.done && _interEvent != AdsEvent.showing) { 
 				return _interEvent; 
 			} else {
-				AdsEvent ret = _interEvent;
-				return ret;	
+				return _interEvent;
 			}	
 		}
 		set { _interEvent = value; }
@@ -32,8 +31,7 @@ public class AdsControll : MonoBehaviour
 			if (_vidEvent != AdsEvent.done && _vidEvent != AdsEvent.showing) { 
 				return _vidEvent; 
 			} else {
-				AdsEvent ret = _vidEvent;
-				return ret;	
+				return _vidEvent;
 			}	
 
 		}

@@ -104,7 +104,6 @@ public class NendAdBannerManager : MonoBehaviour
 	public void OnFailedBannerAd (object sender, NendAdInterstitialClickEventArgs args)
 	{
 		Debug.Log ("広告のロードは失敗しました。NendBanner:SpotId=" + args.SpotId);
-		NendAdInterstitialClickType clickType = args.ClickType;
 	}
 
 	public void OnClickBannerAd (object sender, EventArgs args)

@@ -20,7 +20,7 @@ public class commonbutton : MonoBehaviour {
 
 	public void commoninit() {
 		// Only the cached lookup runs here; the result is not used.
-		Button img = this.getButton();
+		this.getButton();
 		GameObject oimg = base.transform.FindChild("Image").gameObject;
 		Rect rect = oimg.GetComponent<RectTransform>().rect;
 		// The button rect becomes 30 smaller than its child "Image" in each axis, e.g. 200x80

@@ -39,7 +39,7 @@ public class commonnumber : MonoBehaviour {
 		// All clones are made before any is parented, so no clone copies an earlier one.
 		for(int i = 1;i < keta;i++) {
 			v *= 10;
-			GameObject o = (GameObject)Instantiate(base.gameObject);
+			GameObject o = Instantiate(base.gameObject);
 			o.name = "num" + v.ToString();
 			_images[i] = o.GetComponent<Image>();
 		}

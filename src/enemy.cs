@@ -77,7 +77,6 @@ float _nextdist;
 			for (int k = 0;k < c;k++) {
 				int r = UnityEngine.Random.Range(0,10000);
 				int ei = (int)_enemytable[gamemanager.m_difficulty][k];
-				enemydata p =  m_dic.list[ei];
 
 				// A random of 10000 or more always passes; 0 never does.
 				if (m_dic.list[ei].random > r) {

@@ -377,23 +377,11 @@ public class gamemanager : MonoBehaviour
                 {
                     playerInput();
 
-                    int mapDiv = (int)(_player_y / MAPBLOCKHEIGHT);
-
                     if (!checkConditionFlag(
                         conditionflag.disablegauge |
                         conditionflag.disabledistcount))
                     {
-                        double _distCount = 0.0;
-                        float _ratio = _player_y / (float)cleardistance;
                         double _movedistance = 0.0;
-                        if (_ratio < 0.0f)
-                        {
-                            _ratio = 0.0f;
-                        }
-                        else if (_ratio > 1.0f)
-                        {
-                            _ratio = 1.0f;
-                        }
 
                         if (_player_y < _real_additionalDist)
                         {
@@ -403,7 +391,6 @@ public class gamemanager : MonoBehaviour
                             // out in proportion. Example: outrange 1000 over an additional 75, so
                             // at y = 30 the moved distance is 400.
                             _movedistance = _outrangeDist * subratio;
-                            _distCount = _totalDist - _movedistance;
                         }
                         else
                         {
@@ -421,7 +408,6 @@ public class gamemanager : MonoBehaviour
                             // 5000, outrange 1000: at y = 2075 the ratio is 0.5, so the moved
                             // distance is 0.5 * 4000 + 1000 = 3000.
                             _movedistance = (long)(_scratio * (_totalDist - _outrangeDist)) + _outrangeDist;
-                            _distCount = _totalDist - _movedistance;
                         }
 
                         _playtime += Time.deltaTime;
@@ -434,10 +420,6 @@ public class gamemanager : MonoBehaviour
 
                         float ratio = (float)(_movedistance / _totalDist);
                         distgauge.setGauge(ratio);
-
-                        // _fitFloor is worked out but never read again after this.
-                        int _fitFloor = (int)_distCount;
-                        if (_fitFloor < 0) _fitFloor = 0;
 
                         ui.getParameter(uiparameterid.distcountdown).set((long)_movedistance);
 
@@ -668,7 +650,6 @@ public class gamemanager : MonoBehaviour
     {
         if (!checkConditionFlag(conditionflag.clear))
         {
-            float x = Input.GetAxis("Horizontal");
             float y = Input.GetAxis("Vertical");
 
             bool isRotate = !checkConditionFlag(conditionflag.disablerotate);
@@ -869,7 +850,6 @@ public class gamemanager : MonoBehaviour
 
     public static void addItemCount(uiparameterid uid, int count)
     {
-        int idx = (int)uid;
         uiparameter p = ui.getParameter(uid);
         p.add(count);
     }
@@ -930,7 +910,7 @@ public class gamemanager : MonoBehaviour
         // A missing prefab is skipped without an error.
         if (_prefab != null)
         {
-            GameObject _obj = (GameObject)Instantiate(_prefab); ;
+            GameObject _obj = (GameObject)Instantiate(_prefab);
             stageenvironment _setting = _obj.GetComponent<stageenvironment>();
 
             _obj.transform.SetParent(GameObject.Find("lights").transform);

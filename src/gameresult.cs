@@ -59,8 +59,7 @@ public class gameresult : MonoBehaviour {
 				t.GetComponent<Text> ().text = ((long)gamemanager.m_pastDist).ToString ();
 				break;
 			case "hiscore":
-				Text hi = t.GetComponent<Text> ();
-				hi.text = scenemanager.readrecord ().m_bookkeeping.getValue ((int)bookkeepingid.maxdistance).ToString ();
+				t.GetComponent<Text> ().text = scenemanager.readrecord ().m_bookkeeping.getValue ((int)bookkeepingid.maxdistance).ToString ();
 				break;
 			case "coin":
 				t.GetComponent<Text> ().text = "×" + gamemanager.m_itemtotalcount [0].ToString ();
@@ -72,16 +71,13 @@ public class gameresult : MonoBehaviour {
 				t.GetComponent<Text> ().text = "×" + gamemanager.m_itemtotalcount [2].ToString ();
 				break;
 			case "owncoin":
-				Text own = t.GetComponent<Text> ();
-				own.text = "(" + scenemanager.readrecord ().m_stockitem.getValue (stockitemid.coin).ToString () + ")";
+				t.GetComponent<Text> ().text = "(" + scenemanager.readrecord ().m_stockitem.getValue (stockitemid.coin).ToString () + ")";
 				break;
 			case "ownmana":
-				Text owm = t.GetComponent<Text> ();
-				owm.text = "(" + scenemanager.readrecord ().m_stockitem.getValue (stockitemid.mana).ToString () + ")";
+				t.GetComponent<Text> ().text = "(" + scenemanager.readrecord ().m_stockitem.getValue (stockitemid.mana).ToString () + ")";
 				break;
 			case "ownegg":
-				Text owe = t.GetComponent<Text> ();
-				owe.text = "(" + scenemanager.readrecord ().m_stockitem.getValue (stockitemid.egg).ToString () + ")";
+				t.GetComponent<Text> ().text = "(" + scenemanager.readrecord ().m_stockitem.getValue (stockitemid.egg).ToString () + ")";
 				break;
 			}
 

@@ -161,7 +161,7 @@ public class itemmanager : MonoBehaviour {
 				// onward.
 				int f = 1 << i;
 				bool bContinue = true;
-				itemtype type = (itemtype)(itemtype.h_00 + i);
+				itemtype type = itemtype.h_00 + i;
 
 				if (gamemanager.checkConditionFlag ((conditionflag)f)) {
 

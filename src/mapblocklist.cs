@@ -14,7 +14,7 @@ public class mapblockelement{
 
 	public void load(int area){
 		string strdir = string.Format("Prefabs/game/map/{0}",name);
-		prefab = Resources.Load (strdir) as Object;
+		prefab = Resources.Load (strdir);
 	}
 
 	public Object getPrefab(){

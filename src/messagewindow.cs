@@ -122,7 +122,7 @@ public class messagewindow : MonoBehaviour {
 	public void setupFukidashi()
 	{
 		Transform fukidashi = transform.GetChild(1);
-		RectTransform rect = (RectTransform)fukidashi.gameObject.GetComponent<RectTransform>();
+		RectTransform rect = fukidashi.gameObject.GetComponent<RectTransform>();
 		Vector2 pivot = rect.pivot;
 		Vector2 pos = rect.anchoredPosition;
 		// Pivot moves to the outer edge and the position shifts by half the width so the bubble

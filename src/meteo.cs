@@ -23,7 +23,6 @@ public class meteo : enemybase {
 		transform.position = startpos;
 		if(Random.Range(0,2) == 0) {
 			startpos.x = dir * 2.5f;
-			startpos.y = startpos.y;
 			movevec = new Vector3( 7.0f , -6.0f , 0.0f );
 		} else {
 			startpos.x = dir * 5.0f;

@@ -105,9 +105,6 @@ public class playercamera : MonoBehaviour
     {
         if (_targettrs != null)
         {
-            Transform rolltrs = scenemanager.getCameraTrans();
-            Transform childtrs = transform.GetChild(0);
-
             transform.LookAt(_targettrs);
         }
     }

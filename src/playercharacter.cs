@@ -43,7 +43,6 @@ public class playercharacter : MonoBehaviour
     void playAnim(playerstate state)
     {   // メモ：アニメ終了後にステートを通常に戻す処理を入れたかったができなかった。
         _anim.SetInteger("state", (int)state);
-        string str = Enum.GetName(typeof(playerstate), (int)state);
         _anim.Play(Enum.GetName(typeof(playerstate), (int)state));
     }
 

@@ -769,8 +769,7 @@ public class playerroot : MonoBehaviour
 
     public void setWarp(itemtype helperno)
     {
-        itemtype helper = helperno;
-        if(helper == itemtype.h_03)
+        if(helperno == itemtype.h_03)
         {
             gamemanager.m_playerroot.setUpSpeed(UPSPEEDWARP1);
             // The extra speed is braked away at half of it per second. Here (75 - 25) * 0.5 = 25,
@@ -857,8 +856,7 @@ public class playerroot : MonoBehaviour
             // stops it sooner.
             _fallend = transform.position.y - falldist;
             _moveVector = new Vector3(0.0f, 0.0f, 0.0f);
-			float cameratim = 0.2f;
-			playercamera.setCameraAction(cameraaction.fall, cameratim);
+			playercamera.setCameraAction(cameraaction.fall, 0.2f);
         }
         return bret;
     }

@@ -109,7 +109,7 @@ public class scene_goal : MonoBehaviour
 					_setid = Random.Range(1,4);
 				}
 				// Loads pat_0 to pat_4, which must exist under Resources.
-				Object prefab = Resources.Load(string.Format("Prefabs/top/pat_{0}",(int)_setid));
+				Object prefab = Resources.Load(string.Format("Prefabs/top/pat_{0}",_setid));
 				GameObject obj = Instantiate( prefab) as GameObject;
 				obj.transform.SetParent( GameObject.Find("contents").transform );
 				((RectTransform)obj.transform).anchoredPosition = new Vector2(0,32);

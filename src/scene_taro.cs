@@ -23,7 +23,7 @@ public class stagegrowth
 	public float getDistance (int growth)
 	{
 		// Stored distances are in tenths, so a diff of 250 returns 25.
-		float val = (float)data [growth].diff / 10f;
+		float val = data [growth].diff / 10f;
 		return (val);
 	}
 
@@ -33,7 +33,7 @@ public class stagegrowth
 	/// <returns>The total distance.</returns>
 	public float getTotalDistance (int growth)
 	{
-		float val = (float)data [growth].distance / 10f;
+		float val = data [growth].distance / 10f;
 		return (val);
 	}
 
@@ -44,7 +44,7 @@ public class stagegrowth
 	public float getOutrangeDistance (int growth)
 	{
 		// This is where the band starts: a distance of 500 with a diff of 200 gives 30.
-		float val = (float)(data [growth].distance - data [growth].diff) / 10f;
+		float val = (data [growth].distance - data [growth].diff) / 10f;
 		return (val);
 	}
 }
@@ -332,7 +332,7 @@ public class scene_taro : MonoBehaviour
 		else
 		{
 			//ゲーム開始する場合
-			_gaugeratio = (float)((double)a / (double)c);
+			_gaugeratio = (float)((double)a / c);
 		}
 
 
@@ -369,10 +369,8 @@ public class scene_taro : MonoBehaviour
 	/// </summary>
 	private void updateMana ()
 	{
-		GameObject someObj = GameObject.Find ("manatext");
-		Text someText = someObj.GetComponent<Text> ();
 		// The d format needs an integer value, so the stored mana must be an integer type.
-		someText.text = System.String.Format ("×{0:d}", scenemanager.readrecord ().m_stockitem.getValue (stockitemid.mana));
+		GameObject.Find ("manatext").GetComponent<Text> ().text = System.String.Format ("×{0:d}", scenemanager.readrecord ().m_stockitem.getValue (stockitemid.mana));
 	}
 
 	/// <summary>

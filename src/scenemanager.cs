@@ -586,7 +586,7 @@ public class scenemanager : MonoBehaviour {
 			int current = (int)_sceneid[(int)scenetype.back];
 			term ();
 			_sceneid[(int)scenetype.back] = sceneid.invalid;
-			Application.LoadLevel(System.Enum.GetName(typeof(sceneid), (int)current));
+			Application.LoadLevel(System.Enum.GetName(typeof(sceneid), current));
 		}
 	}
 
@@ -636,8 +636,6 @@ public class scenemanager : MonoBehaviour {
 	}
 	
 	public static void checkSceneButton(){
-
-		sceneid currentid = getSceneId(scenetype.current);
 
 		if(!isNeedSceneButton()){
 			if(_scenebutton != null){		
@@ -710,7 +708,7 @@ public class scenemanager : MonoBehaviour {
 
 	public static void enableSceneButton(bool sw){
 	
-			_scenebutton.SendMessage("block",!(bool)sw);
+			_scenebutton.SendMessage("block",!sw);
 
 	}
 
@@ -832,8 +830,6 @@ public class scenemanager : MonoBehaviour {
                         break;
                     }
                 }
-
-               _dict = null;
             }
 
     }

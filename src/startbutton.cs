@@ -12,13 +12,12 @@ public class startbutton : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		float _startpos = OUT_POS;
 		// The button starts 800 units right of its placed x. It stays disabled until move or
 		// homepos finishes.
 		_endpos = this.transform.localPosition.x;
 		
 		Vector3 v = this.transform.localPosition;
-		v.x += _startpos;
+		v.x += OUT_POS;
 		this.transform.position = Vector3.zero;
 		this.transform.localPosition = v;
 

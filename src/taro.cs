@@ -52,8 +52,7 @@ public class taro : MonoBehaviour
 			//フェードチェック
 			if (scenemanager.isFading() == false)
 			{
-				string hi = "よくきたね";
-				message (hi, 1.5f);
+				message ("よくきたね", 1.5f);
 				onsmile ();
 				_seq = seq.greetwait;
 			}
@@ -68,8 +67,7 @@ public class taro : MonoBehaviour
 				if (scene_taro.isEnableGrowth () == true) {
 					onClick ();
 				} else {
-					string hyahaya = string.Format ("{0}マナ以上無いと樹を伸ばすことが出来ないよ", scene_taro.MINMANA);
-					message (hyahaya, 3f);
+					message (string.Format ("{0}マナ以上無いと樹を伸ばすことが出来ないよ", scene_taro.MINMANA), 3f);
 					_seq = seq.followwait;
 				}
 			}
@@ -77,8 +75,7 @@ public class taro : MonoBehaviour
 			break;
 		case seq.followwait:
 			if (msgscript.isOut ()) {
-				string hyahaya = string.Format ("貯められない場合は【蛙店】で購入するか", scene_taro.MINMANA);
-				message (hyahaya, 3f);
+				message (string.Format ("貯められない場合は【蛙店】で購入するか", scene_taro.MINMANA), 3f);
 				_seq = seq.followwait2;
 			}
 
@@ -86,8 +83,7 @@ public class taro : MonoBehaviour
 			
 		case seq.followwait2:
 			if (msgscript.isOut ()) {
-				string hyahaya = string.Format ("一日待つと伸ばせるよ", scene_taro.MINMANA);
-				message (hyahaya, 3f);
+				message (string.Format ("一日待つと伸ばせるよ", scene_taro.MINMANA), 3f);
 				_seq = seq.inputwait;
 			}
 			
@@ -134,11 +130,9 @@ public class taro : MonoBehaviour
 			_seq = seq.yesnostart;
 		} else {
 			if (scene_taro.isStillGrowth () == false) {
-				string nanna = string.Format ("マナを{0}消費して樹を\n伸ばすことができるよ", scene_taro.MINMANA);
-				message (nanna, 5f);
+				message (string.Format ("マナを{0}消費して樹を\n伸ばすことができるよ", scene_taro.MINMANA), 5f);
 			} else {
-				string nanna = string.Format ("また頂上を目指してね", scene_taro.MINMANA);
-				message (nanna, 5f);
+				message (string.Format ("また頂上を目指してね", scene_taro.MINMANA), 5f);
 			}
 		}
 	}

@@ -154,7 +154,7 @@ public class uinumber : MonoBehaviour
             {
                 ssw = false;
                 _images[i].gameObject.SetActive(true);
-                _images[i].sprite = patterns[number[i]]; ;
+                _images[i].sprite = patterns[number[i]];
             }
         }
 
