@@ -17,8 +17,8 @@ using GoogleMobileAds.Api;
      /// Each call builds a new banner and starts loading it.
      /// </summary>
      void init() { 
-        string idd = "ca-app-pub-0000000000000000/BANNER_AD_UNIT_ID";
-        bannerView = new BannerView(idd, AdSize.Banner, AdPosition.Bottom);
+        string adUnitId = "ca-app-pub-0000000000000000/BANNER_AD_UNIT_ID";
+        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
         request = new AdRequest.Builder()
                 .Build();
 

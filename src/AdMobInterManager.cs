@@ -15,7 +15,7 @@ public class AdMobInterManager : MonoBehaviour
     /// <summary>
     /// True only between a successful load and the close of that ad.
     /// </summary>
-    private bool flag;
+    private bool isLoaded;
     void Awake()
     {
     }
@@ -28,9 +28,9 @@ public class AdMobInterManager : MonoBehaviour
 
     private void Init()
     {
-        string idd = "ca-app-pub-0000000000000000/INTERSTITIAL_AD_UNIT_ID";
+        string adUnitId = "ca-app-pub-0000000000000000/INTERSTITIAL_AD_UNIT_ID";
 
-        interstitial = new InterstitialAd(idd);
+        interstitial = new InterstitialAd(adUnitId);
         // Called when an ad request has successfully loaded.
         //就是说手机上显示广告时候的回调
         interstitial.AdLoaded += HandleAdLoaded;
@@ -65,7 +65,7 @@ public class AdMobInterManager : MonoBehaviour
     public void HandleAdLoaded(object sender, EventArgs args)   //加载成功
     {
         Debug.Log("HandleAdLoaded event received.");
-        flag = true;
+        isLoaded = true;
     }
 
     public void HandleAdOpened(object sender, EventArgs args)
@@ -82,7 +82,7 @@ public class AdMobInterManager : MonoBehaviour
         Debug.Log("HandleAdClosed event received.");
         // Each ad object shows once. After closing it is destroyed and a new one is loaded, so the
         // next Show can find one ready.
-        flag = false;
+        isLoaded = false;
         interstitial.Destroy();
         // A close after showing counts as cancel. A click recorded by leaving the app stays as it
         // is.
@@ -113,13 +113,13 @@ public class AdMobInterManager : MonoBehaviour
         // After a timeout, release the old ad and request a new one before trying again.
         if (AdsControll.instance.InterEvent == AdsEvent.error) {
             interstitial.Destroy();
-            flag = false;
+            isLoaded = false;
             Init();
         }
         // Set before showing or waiting, so the controller sees start and not the state left from
         // the last ad.
         AdsControll.instance.InterEvent = AdsEvent.start;
-        if(flag){
+        if(isLoaded){
             //在手机上显示广告
             interstitial.Show();
         }else{
@@ -136,7 +136,7 @@ public class AdMobInterManager : MonoBehaviour
         {
             count++;
             yield return new WaitForSeconds(0.1f);
-            if(flag){
+            if(isLoaded){
                 interstitial.Show();
                 yield break;
             }

@@ -65,7 +65,7 @@ public class NendAdBannerManager : MonoBehaviour
 
 		// The handlers are attached after Show, so a load that finishes synchronously would not be
 		// seen.
-		childObj.GetComponent<NendAdBanner> ().AdReceived += OnFinishedLoadBanerAd;
+		childObj.GetComponent<NendAdBanner> ().AdReceived += OnFinishedLoadBannerAd;
 		childObj.GetComponent<NendAdBanner> ().AdClicked += OnClickBannerAd;
 	}
 
@@ -94,7 +94,7 @@ public class NendAdBannerManager : MonoBehaviour
 
 	}
 
-	public void OnFinishedLoadBanerAd (object sender, System.EventArgs args)
+	public void OnFinishedLoadBannerAd (object sender, System.EventArgs args)
 	{
 		Debug.Log ("広告のロード完了イベントを受け取りました。NendBanner:SpotID=");
 		isShow = true;

@@ -74,15 +74,15 @@ public class commonnumber : MonoBehaviour {
 			mul *= 10;
 		}
 		bool flag = true;
-		int deta = this.keta;
+		int len = this.keta;
 		RectTransform rp;
 		for(int i = this.keta - 1;i >= 0;i--) {
-			// Leading zeros are hidden but the units digit always shows; deta ends as the visible
+			// Leading zeros are hidden but the units digit always shows; len ends as the visible
 			// digit count.
 			if(flag && arr[i] == 0 && i > 0) {
 				this._images[i].gameObject.SetActive(false);
 				this._images[i].sprite = null;
-				deta--;
+				len--;
 			} else {
 				flag = false;
 				this._images[i].gameObject.SetActive(true);
@@ -98,12 +98,12 @@ public class commonnumber : MonoBehaviour {
 			px = 0;
 			break;
 		case commonnumber.alignid.center:
-			// E.g. deta 3 and pitch 20 start at -20, placing digits at -20, 0 and 20.
-			px = -ssy * (((float)deta / 2) - 0.5f);
+			// E.g. len 3 and pitch 20 start at -20, placing digits at -20, 0 and 20.
+			px = -ssy * (((float)len / 2) - 0.5f);
 			break;
 		case commonnumber.alignid.right:
 			// Right alignment puts the units digit at 0, e.g. -40, -20, 0 for three digits.
-			px = -ssy * (deta - 1);
+			px = -ssy * (len - 1);
 			break;
 		}
 		for(int i = this.keta - 1;i >= 0 ;i--) {

@@ -9,7 +9,7 @@ public class effectplayer : MonoBehaviour, ICanvasRaycastFilter , IEffectMessage
 	public bool instant;
 	public effecttypeid effecttype;
 	private int _seid;
-	private SpriteRenderer _renderrer;
+	private SpriteRenderer _renderer;
 	private Animator _animator;
 	private float _fadetime;
 	private float _fadetimecurrent;
@@ -41,11 +41,11 @@ public class effectplayer : MonoBehaviour, ICanvasRaycastFilter , IEffectMessage
 			base.gameObject.SetActive(this.instant);
 			this._particle = GetComponent<ParticleSystem>();
 			if(base.transform.childCount > 0) {
-				this._renderrer = base.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>();
+				this._renderer = base.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>();
 			}
 			break;
 		case effecttypeid.uisprite:
-			this._renderrer = base.gameObject.GetComponent<SpriteRenderer>();
+			this._renderer = base.gameObject.GetComponent<SpriteRenderer>();
 			this._animator = base.gameObject.GetComponent<Animator>();
 			break;
 		}
@@ -103,32 +103,32 @@ public class effectplayer : MonoBehaviour, ICanvasRaycastFilter , IEffectMessage
 	}
 
 	public void effalpha(float ratio) {
-		if(_renderrer != null) {
+		if(_renderer != null) {
 			// Reading material gives this renderer its own copy, so the alpha change stays on this
 			// object.
-			Color col = _renderrer.material.color;
+			Color col = _renderer.material.color;
 			col.a = ratio;
-			_renderrer.material.color = col;
+			_renderer.material.color = col;
 		}
 	}
 
 	public void efffadeout(float time) {
-		if(_renderrer != null) {
+		if(_renderer != null) {
 			// A time of 0 or less starts no fade, since Update only runs with a positive time.
 			_fadetimecurrent = _fadetime = time;
 		}
 	}
 
 	public void efffadeoutquit() {
-		if(_renderrer != null) {
+		if(_renderer != null) {
 			this.effalpha(1.0f);
 			_fadetime = 0.0f;
 		}
 	}
 
 	public void effdisp(bool sw) {
-		if(_renderrer != null) {
-			_renderrer.enabled = sw;
+		if(_renderer != null) {
+			_renderer.enabled = sw;
 		}
 	}
 

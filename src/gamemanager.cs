@@ -28,7 +28,7 @@ public class gamemanager : MonoBehaviour
 
     public Sprite[] pauseicon;
 
-    public static int[] _difficlutyTable = new int[]
+    public static int[] _difficultyTable = new int[]
     {
         6,     //F2  <= Max1,    距離だけで難易度が上がる // < Max2　// pagedata.Max_stage[0]
         16,     //F7  <= 69.2%、距離の割合　　　// 5
@@ -213,7 +213,7 @@ public class gamemanager : MonoBehaviour
                         _oneshotoffset = 0;
                     }
 
-                    checkDifficluty(m_pastDist);
+                    checkDifficulty(m_pastDist);
                     _curFloor = scenemanager.m_gametable.m_stagedist.getFloor(m_pastDist);
                     _maxFloor = (int)scenemanager.readrecord().m_bookkeeping.getValue((int)bookkeepingid.maxfloor);
                     _stage = scenemanager.m_gametable.m_stagedist.getStage(_curFloor);
@@ -481,7 +481,7 @@ public class gamemanager : MonoBehaviour
                             _goalannounce = true;
                         }
 
-                        checkDifficluty(_movedistance);
+                        checkDifficulty(_movedistance);
                     }
            
                     
@@ -720,24 +720,23 @@ public class gamemanager : MonoBehaviour
     /// rise, so m_difficulty never goes past Length - 1. It can jump several steps when a run
     /// resumes far along.
     /// </summary>
-    void checkDifficluty(double currentdist)
+    void checkDifficulty(double currentdist)
     {
-        if (m_difficulty < _difficlutyTable.Length - 1)
+        if (m_difficulty < _difficultyTable.Length - 1)
         {
-            double _checitem = 0.0;
-            _checitem = _difficlutyTable[m_difficulty] * 100;
+            double _checkdist = _difficultyTable[m_difficulty] * 100;
             // The check is strictly greater than: exactly 600 stays at level 0, and 601 goes up to
             // 1.
-            if (_checitem > 0 && _checitem < currentdist)
+            if (_checkdist > 0 && _checkdist < currentdist)
             {
                 m_difficulty++;
                 int from = m_difficulty;
-                for (int i = from; i < _difficlutyTable.Length; i++)
+                for (int i = from; i < _difficultyTable.Length; i++)
                 {
-                    _checitem = _difficlutyTable[i] * 100;
-                    if (_checitem > 0 && currentdist > _checitem)
+                    _checkdist = _difficultyTable[i] * 100;
+                    if (_checkdist > 0 && currentdist > _checkdist)
                     {
-                        if (m_difficulty < _difficlutyTable.Length - 1) m_difficulty++;
+                        if (m_difficulty < _difficultyTable.Length - 1) m_difficulty++;
                     }
                     else
                     {
@@ -1030,9 +1029,9 @@ public class gamemanager : MonoBehaviour
     }
 
     // あがる難易度の最大値を参照したいだけ
-    public static int getDifficulutyMax()
+    public static int getDifficultyMax()
     {
-        return (_difficlutyTable.Length - 1);
+        return (_difficultyTable.Length - 1);
     }
 
     public static void commitResult()

@@ -101,8 +101,8 @@ public class map : MonoBehaviour {
         if (idx < 0)
         {
             ArrayList list = m_blockdic.getBlockIndexList(_nextjoint, gamemanager.m_difficulty);
-            int ist_count = list.Count;
-            int listno = (ist_count > 1 ? Random.Range(0, ist_count) : 0);
+            int list_count = list.Count;
+            int listno = (list_count > 1 ? Random.Range(0, list_count) : 0);
             block_no = (int)list[listno];
         }
         else
@@ -116,7 +116,7 @@ public class map : MonoBehaviour {
         _nextjoint = newblock.end;
         // This runs before instantiation so the safe-block check uses the current block before
         // _topblock moves on.
-        m_blockdic.checkSefeBlock(newblock, 2, 3, gamemanager.checkClearBlock(m_currentBlock, 10));   //! 安置対応
+        m_blockdic.checkSafeBlock(newblock, 2, 3, gamemanager.checkClearBlock(m_currentBlock, 10));   //! 安置対応
  
         // ブロック複製
         GameObject newobj = Instantiate(newblock.getPrefab()) as GameObject;

@@ -110,7 +110,7 @@ public class mapblocklist{
 
 	}
 
-	public void checkSefeBlock(mapblockelement me,int minsafecount,int maxsafecount,bool bClear){
+	public void checkSafeBlock(mapblockelement me,int minsafecount,int maxsafecount,bool bClear){
 
 		// A block with a route that exits at 1 or 2 starts a run of safe blocks; later route 0
 		// blocks count it down unless clearing.

@@ -22,23 +22,23 @@ public class messagewindowbase : MonoBehaviour {
 			iTween.ScaleTo(gameObject,iTween.Hash(
 				"x",0.0f,"y",0.0f,"islocal",false,
 				"time",0.25f,
-				"oncomplete","fukidasshiMoveoutEnd"));
+				"oncomplete","fukidashiMoveoutEnd"));
 		}else{
 			// Always grows from zero, even if a shrink was cut short.
 			transform.localScale = new Vector3(0.0f,0.0f,1.0f);
 			iTween.ScaleTo(gameObject,iTween.Hash(
 				"x",1.0f,"y",1.0f,"islocal",false,
 				"time",0.25f,
-				"oncomplete","fukidasshiMoveinEnd"));
+				"oncomplete","fukidashiMoveinEnd"));
 		}		
 	}
 
-	void fukidasshiMoveinEnd()
+	void fukidashiMoveinEnd()
 	{
 		transform.parent.gameObject.SendMessage("onMoveinEnd");
 	}
 
-	void fukidasshiMoveoutEnd()
+	void fukidashiMoveoutEnd()
 	{
 		transform.parent.gameObject.SendMessage("onMoveoutEnd");
 	}

@@ -86,9 +86,9 @@ public class paramedit : MonoBehaviour
 	{
 		_idx = idx;
 
-		var _cursolbutton = _buttonroot.GetChild(idx);
-		_cursor.SetParent(_cursolbutton);
-		_cursor.position = _cursolbutton.position;
+		var _cursorbutton = _buttonroot.GetChild(idx);
+		_cursor.SetParent(_cursorbutton);
+		_cursor.position = _cursorbutton.position;
 		_cursor.localPosition = new Vector3(-120,0,0);
 	}
 

@@ -70,12 +70,12 @@ public class playerroot : MonoBehaviour
     Transform _enemyeffectroot;
 	public   Transform _helpereffectroot;
     Transform _effectHookTrs;
-    enveffectid _cuttentenveffect;
+    enveffectid _currentenveffect;
 	
 	GameObject _accelEffect;
 	
 	float _scoreratio;
-	CapsuleCollider _PlayerCllider;
+	CapsuleCollider _PlayerCollider;
 	
 	playerstate _lastchange;
 	
@@ -111,7 +111,7 @@ public class playerroot : MonoBehaviour
 		
 
 		
-		_PlayerCllider = GameObject.Find("playercollision").GetComponent<CapsuleCollider>();
+		_PlayerCollider = GameObject.Find("playercollision").GetComponent<CapsuleCollider>();
 		
 		_isClear =false;
 
@@ -358,7 +358,7 @@ public class playerroot : MonoBehaviour
 				soundmanager.sePlay((int)gameseid.sliding);
 				// The shorter capsule is used during the slide. onSlidingEnd restores it when the
 				// player is not dead, and setContinue after a death.
-				_PlayerCllider.height = PLAYER_COLLISION_H_SLIDING;
+				_PlayerCollider.height = PLAYER_COLLISION_H_SLIDING;
 			}
 	}
 	
@@ -371,7 +371,7 @@ public class playerroot : MonoBehaviour
                 playercamera.setCameraAction(cameraaction.accel);
             }
 			setState(playerstate.moveup);
-			_PlayerCllider.height = PLAYER_COLLISION_H;
+			_PlayerCollider.height = PLAYER_COLLISION_H;
 		}
 	
 	}
@@ -940,7 +940,7 @@ public class playerroot : MonoBehaviour
 			_moveVector.y = 0.0f;
             _needAccelCamera = false;
             // The collider is disabled here, and setContinue re-enables it.
-            _PlayerCllider.enabled = false;
+            _PlayerCollider.enabled = false;
             playercamera.setCameraAction(cameraaction.dead);
 			iTween.Stop(gameObject);
 			_chartrans.SendMessage("deadAction");
@@ -1033,9 +1033,9 @@ public class playerroot : MonoBehaviour
         GameObject obj;
         // The previous environment effect is stopped before the new one starts, so only the last
         // one requested plays.
-        if (_cuttentenveffect != enveffectid.none)
+        if (_currentenveffect != enveffectid.none)
         {
-            eff = (int)_cuttentenveffect - 1;
+            eff = (int)_currentenveffect - 1;
             obj = _enveffectroot.GetChild(eff).gameObject;
 			
 			ExecuteEvents.Execute<IEffectMessage>(obj, null, (x, y) => x.effstop());
@@ -1047,7 +1047,7 @@ public class playerroot : MonoBehaviour
 	
 	ExecuteEvents.Execute<IEffectMessage>(obj, null, (x, y) => x.effplay());
 	
-        _cuttentenveffect = effid;
+        _currentenveffect = effid;
     }
 
     public void envEffectPlay2(enveffectid effid,bool sw)
@@ -1109,8 +1109,8 @@ public class playerroot : MonoBehaviour
         // refuse moveup coming from dead.
         setStateForce(playerstate.moveup);
         _bEnableUp = true;
-        _PlayerCllider.enabled = true;
-        _PlayerCllider.height = PLAYER_COLLISION_H;
+        _PlayerCollider.enabled = true;
+        _PlayerCollider.height = PLAYER_COLLISION_H;
 
         foreach (Transform trs in _enemyeffectroot)
         {

@@ -23,7 +23,7 @@ public class scene_goal : MonoBehaviour
     /// The last two entries belong to the all-clear character: Length-2 for the first all clear,
     /// Length-1 after that.
     /// </summary>
-    string[] _kawwazutext = new string[]{
+    string[] _kawazutext = new string[]{
 												"よく来たのう！\nまずはタローに樹を\n伸ばしてもらうのじゃ！",			//0
 												"下フリックで鳥やUFOを\n避けられるのじゃ！",						//1
 												"上フリックでジャンプ\nじゃぞ！",									//2       
@@ -160,14 +160,14 @@ public class scene_goal : MonoBehaviour
 		        if( _setid == 0 ){
 			        messageno = 0;
 		        }else if( _setid == 4 ){
-			        messageno = _isAllClearFirst ? _kawwazutext.Length-2 : _kawwazutext.Length-1;
+			        messageno = _isAllClearFirst ? _kawazutext.Length-2 : _kawazutext.Length-1;
 		        }else{
 			        //最終草原の王本文削除
-			        messageno = Random.Range(1,_kawwazutext.Length-2);
+			        messageno = Random.Range(1,_kawazutext.Length-2);
 		        }
 
 				// Handled by either bigkawazu or goal_taro, depending on the prefab.
-				_char.SendMessage("message",_kawwazutext[messageno]);
+				_char.SendMessage("message",_kawazutext[messageno]);
 				_seq = seq.play;
 			}
 			break;

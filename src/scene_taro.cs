@@ -481,10 +481,10 @@ public class scene_taro : MonoBehaviour
 				//マナ -> 昇竜樹　の時だけ、マナボタンにせり上がりが無いので消す
 				_growbutton.transform.GetChild(0).gameObject.SetActive(false);
 
-				RectTransform someRectTransform = _growbutton.transform.GetChild (1).GetComponent<RectTransform> ();
-				Vector2 somepos = someRectTransform.anchoredPosition;
-				somepos.x = 0;
-				someRectTransform.anchoredPosition = somepos;
+				RectTransform rect = _growbutton.transform.GetChild (1).GetComponent<RectTransform> ();
+				Vector2 pos = rect.anchoredPosition;
+				pos.x = 0;
+				rect.anchoredPosition = pos;
 
 			}
 

@@ -24,30 +24,30 @@ public class scenebutton : MonoBehaviour {
 	/// <summary>
 	/// Button index maps to child index 0 to 5; any other index gives invalid.
 	/// </summary>
-	private sceneid convertScenenId(int buttonno)
+	private sceneid convertSceneId(int buttonno)
 	{
-		sceneid scenenid = sceneid.invalid;
+		sceneid id = sceneid.invalid;
 		switch(buttonno){
 		case 0:
-			scenenid = sceneid.title;
+			id = sceneid.title;
 			break;
 		case 1:
-			scenenid = sceneid.taro;
+			id = sceneid.taro;
 			break;
 		case 2:
-			scenenid = sceneid.bookkeeping;
+			id = sceneid.bookkeeping;
 			break;
 		case 3:
-			scenenid = sceneid.shop;
+			id = sceneid.shop;
 			break;
 		case 4:
-			scenenid = sceneid.lithograph;
+			id = sceneid.lithograph;
 			break;
 		case 5:
-			scenenid = sceneid.help;
+			id = sceneid.help;
 			break;
 		}
-		return scenenid;
+		return id;
 	}
 
 	public void init()
@@ -102,7 +102,7 @@ public class scenebutton : MonoBehaviour {
 
 	public void onSceneButton(int id)
 	{
-		sceneid next = convertScenenId(id);
+		sceneid next = convertSceneId(id);
 		// Acts only when no scene change is running and the button leads to a new scene.
 		if(scenemanager.isChangeSceneComplete() && next != sceneid.invalid && scenemanager.getSceneId(scenetype.current) != next){
 			//現在の画面とボタンで変更した時だけ
@@ -136,7 +136,7 @@ public class scenebutton : MonoBehaviour {
 	{
 		sceneid id = scenemanager.getSceneId(scenetype.current);
 		for(int i=0;i<6;i++){
-			sceneid sid = convertScenenId(i);
+			sceneid sid = convertSceneId(i);
 			Button btn = transform.GetChild(i).gameObject.GetComponent<Button>();
 			btn.interactable = !(sid == id);
 

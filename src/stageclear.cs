@@ -4,14 +4,14 @@ using UnityEngine.UI;
 public class stageclear : MonoBehaviour
 {
 
-    string[] name = new string[] { "sera_bg", "kani_bg" };
+    string[] bgname = new string[] { "sera_bg", "kani_bg" };
     void Start()
     {
-        // characterid indexes name directly, so only 0 and 1 are valid; any other value throws.
-        string spritepath = string.Format("Sprites/result/charbg/{0}", name[scenemanager.readrecord().m_gamesetting.characterid]);
-        Sprite scene = Resources.Load<Sprite>(spritepath);
+        // characterid indexes bgname directly, so only 0 and 1 are valid; any other value throws.
+        string spritepath = string.Format("Sprites/result/charbg/{0}", bgname[scenemanager.readrecord().m_gamesetting.characterid]);
+        Sprite sprite = Resources.Load<Sprite>(spritepath);
         GameObject pbg = this.transform.FindChild("bg").gameObject;
-        pbg.GetComponent<Image>().sprite = scene;
+        pbg.GetComponent<Image>().sprite = sprite;
 
         this.transform.localScale = new Vector3(1, 1, 1);
         RectTransform rectTransform = GetComponent<RectTransform>();

@@ -25,12 +25,12 @@ public class taro : MonoBehaviour
 	void Start ()
 	{
 		//子のタロのanimeを取得
-		Transform childtorotr = this.transform.GetChild (1);
+		Transform anim = this.transform.GetChild (1);
 		//タロのオブジェクトを取得
-		_mouthanim = childtorotr.GetChild (0).gameObject.GetComponent<Animator> ();
+		_mouthanim = anim.GetChild (0).gameObject.GetComponent<Animator> ();
 		// Depends on hierarchy order. Child 1 holds the mouth and eye animators, child 2 the
 		// message window, and child 3 is toggled as the input prompt.
-		_eyeanim = childtorotr.GetChild (1).gameObject.GetComponent<Animator> ();
+		_eyeanim = anim.GetChild (1).gameObject.GetComponent<Animator> ();
 
 		//タロを上下に移動させる
 		iTween.MoveAdd (gameObject, iTween.Hash ("y", -5.0f, "time", 2f, "islocal", true, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.linear));

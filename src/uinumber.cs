@@ -118,11 +118,11 @@ public class uinumber : MonoBehaviour
         long digit = 1;
         int[] number = new int[_setting.keta];
         // For example, keta 3 caps at 999; values above show 999 and negatives show 0.
-        long decimaxmax = (long)System.Math.Pow(10, _setting.keta) - 1;
+        long maxval = (long)System.Math.Pow(10, _setting.keta) - 1;
         //オーバーフローの時は最大値
-        if (decimaxmax < val)
+        if (maxval < val)
         {
-            val = decimaxmax;
+            val = maxval;
         }
         else if (0 > val)
         {

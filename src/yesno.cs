@@ -34,8 +34,8 @@ public class yesno : MonoBehaviour {
 		_config = config;
 		_yesbuttonObj = transform.GetChild(0).gameObject;
 		_nobuttonObj = transform.GetChild(1).gameObject;
-		_yesbuttonObj.SendMessage("setinteractive",config.intaractive_yes);
-		_nobuttonObj.SendMessage("setinteractive",config.intaractive_no);
+		_yesbuttonObj.SendMessage("setinteractive",config.interactive_yes);
+		_nobuttonObj.SendMessage("setinteractive",config.interactive_no);
 		_yesbuttonObj.SendMessage("appear", _config.yestext);
 		_nobuttonObj.SendMessage("appear", _config.notext);
 		_finish = 0;

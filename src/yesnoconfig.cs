@@ -17,8 +17,8 @@ public class yesnoconfig {
 	/// <summary>
 	/// When false, the matching button is shown but cannot be pressed.
 	/// </summary>
-	public bool intaractive_yes = true;
-	public bool intaractive_no = true;
+	public bool interactive_yes = true;
+	public bool interactive_no = true;
 
 	public Vector2 pos = Vector2.zero;
 }

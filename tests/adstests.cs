@@ -49,7 +49,7 @@ public class adstests : gametest
 		AdsControll.instance.ShowBanner_NendAd();
 		NendAdBannerManager manager = AdsControll.instance.GetComponentInChildren<NendAdBannerManager>();
 		NendAdBanner banner = manager.GetComponentInChildren<NendAdBanner>();
-		manager.OnFinishedLoadBanerAd(banner, EventArgs.Empty);
+		manager.OnFinishedLoadBannerAd(banner, EventArgs.Empty);
 
 		manager.Hide();
 		Assert.False(banner.m_shown);
