@@ -181,17 +181,9 @@ public class itemmanager : MonoBehaviour {
 						rate = 0;
 					}
 
-					float opacity = 1;
-
 					if (i >= 2 && i <= 4) {
-						// The last 3 seconds fade the gauge and trigger the fade-out effect once
-						// per activation.
+						// The last 3 seconds trigger the fade-out effect once per activation.
 						if (_helpertimer [i] <= HELPERWARNINGTIME) {
-
-							opacity = _helpertimer [i] / HELPERWARNINGTIME;
-							if (opacity < 0) {
-								opacity = 0;
-							}
 
 							if (!_helperWarningWorkFlag [i]) {
 
